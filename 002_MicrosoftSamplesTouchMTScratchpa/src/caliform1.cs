@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using static Microsoft.Samples.Touch.MTScratchpadWMTouch.NurevaCaliOption;
+
+namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
+{
+    public class NurevaCaliFormDummy1 : Form
+    {
+        List<MatchMappping> _CurrentMap;
+        Boolean _bkimageenable;
+        int _pos;
+        private IContainer components;
+        private PictureBox _escexiticon;
+        private PictureBox _speakericon;
+
+        public  NurevaCaliFormDummy1(List<MatchMappping> maplist, int screenposition, Boolean backgroundenable)
+        {
+            InitializeComponent();
+            _CurrentMap = maplist;
+            _bkimageenable = backgroundenable;
+            _pos = screenposition;
+
+            _escexiticon.Image = pctdemo.Resources.cancel_text;
+            _escexiticon.SizeMode = PictureBoxSizeMode.CenterImage;
+            _escexiticon.Enabled = true;
+            // The icon is hidden here and made visible again below only with the background.
+            _escexiticon.Visible = false; ;
+
+            _speakericon.Image = null;
+            _speakericon.SizeMode = PictureBoxSizeMode.CenterImage;
+            _speakericon.Enabled = false;
+            _speakericon.Visible = false; ;
+
+
+            // The exit icon becomes visible only when the grid background is enabled; otherwise
+            // both icons stay hidden.
+            if (_bkimageenable)
+            {
+                this.BackgroundImage = pctdemo.Resources.calibration_grid;
+                this.BackgroundImageLayout = ImageLayout.Center;
+                _escexiticon.Visible = true;
+            }
+
+
+            // Runs last in the constructor, after the background and exit icon are set; throws if
+            // screenposition is outside maplist.
+            WindowsAPI.MoveWindowToMonitor.Run(this,_CurrentMap[_pos].ScreenN);
+
+
+        }
+
+        private void NurevaCaliFormDummy1_Load(object sender, EventArgs e)
+        {
+            // Set on load rather than in the designer, so it applies once the window handle exists
+            // and after it has been moved to its monitor.
+            TopMost = true;
+        }
+
+        private void NurevaCaliFormDummy1_MaximumSizeChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void NurevaCaliFormDummy1_SizeChanged(object sender, EventArgs e)
+        {
+        }
+
+        private void NurevaCaliFormDummy1_FormClosing(object sender, FormClosingEventArgs e)
+        {
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this._escexiticon = new PictureBox();
+            this._speakericon = new PictureBox();
+            ((ISupportInitialize)(this._escexiticon)).BeginInit();
+            ((ISupportInitialize)(this._speakericon)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // _escexiticon
+            // 
+            this._escexiticon.Location = new Point(1842, 19);
+            this._escexiticon.Name = "_escexiticon";
+            this._escexiticon.Size = new Size(59, 56);
+            this._escexiticon.TabIndex = 0;
+            this._escexiticon.TabStop = false;
+            // 
+            // _speakericon
+            // 
+            this._speakericon.Enabled = false;
+            this._speakericon.Location = new Point(1876, 964);
+            this._speakericon.Name = "_speakericon";
+            this._speakericon.Size = new Size(32, 32);
+            this._speakericon.TabIndex = 1;
+            this._speakericon.TabStop = false;
+            this._speakericon.Visible = false;
+            // 
+            // NurevaCaliFormDummy1
+            // 
+            this.AutoScaleDimensions = new SizeF(7F, 15F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.BackColor = Color.White;
+            this.BackgroundImageLayout = ImageLayout.Center;
+            this.ClientSize = new Size(1920, 997);
+            this.Controls.Add(this._speakericon);
+            this.Controls.Add(this._escexiticon);
+            this.Font = new Font("Arial", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Name = "NurevaCaliFormDummy1";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.Text = "NurevaCaliForm1";
+            this.WindowState = FormWindowState.Maximized;
+            this.MaximumSizeChanged += new EventHandler(this.NurevaCaliFormDummy1_MaximumSizeChanged);
+            this.FormClosing += new FormClosingEventHandler(this.NurevaCaliFormDummy1_FormClosing);
+            this.Load += new EventHandler(this.NurevaCaliFormDummy1_Load);
+            this.SizeChanged += new EventHandler(this.NurevaCaliFormDummy1_SizeChanged);
+            ((ISupportInitialize)(this._escexiticon)).EndInit();
+            ((ISupportInitialize)(this._speakericon)).EndInit();
+            this.ResumeLayout(false);
+        }
+    }
+
+    public class NurevaCaliFormDummy2 : Form
+    {
+        List<MatchMappping> _CurrentMap;
+        int _posscreen;
+        List< Point> _pos;
+        List< PictureBox> _caliIcons;
+        MaskForm mask;
+        private IContainer components;
+
+        public NurevaCaliFormDummy2(List<MatchMappping> maplist, int screenposition)
+        {
+            InitializeComponent();
+            _CurrentMap = maplist;
+            _posscreen = screenposition;
+            _pos = new List<Point>();
+            // Three columns (x 142, 910, 1677) by three rows (y 52, 458, 864), laid out for the
+            // 1920x997 client size. With 100-pixel icons, the right column ends at x 1777.
+            _pos.Add(new Point(142, 52));
+            _pos.Add(new Point(142, 458));
+            _pos.Add(new Point(142, 864));
+
+            _pos.Add(new Point(910, 52));
+            _pos.Add(new Point(910, 458));
+            _pos.Add(new Point(910, 864));
+            _pos.Add(new Point(1677, 52));
+            _pos.Add(new Point(1677, 458));
+            _pos.Add(new Point(1677, 864));
+
+            _caliIcons = new List<PictureBox>();
+            // One 100x100 target per entry in _pos; the count must stay at 9 to match the points
+            // added above.
+            for (int k = 0; k < 9; k++)
+            {
+                PictureBox icon = new PictureBox();
+                icon.Size = new Size(100, 100);
+                icon.Image = pctdemo.Resources.calibrating_1;
+                icon.SizeMode = PictureBoxSizeMode.StretchImage;
+                icon.Location = _pos[k];
+                icon.BackColor = Color.Transparent;
+                icon.Visible = true;
+                this.Controls.Add(icon);
+                _caliIcons.Add(icon);
+            }
+
+
+            // The mask receives this form, the map and the screen index; it is shown before this
+            // form is moved or shown.
+            mask = new MaskForm(this,_CurrentMap, _posscreen);
+            mask.Show();
+
+            // Runs after the mask form is created and shown, so this window is placed on its
+            // monitor last; throws if screenposition is outside maplist.
+            WindowsAPI.MoveWindowToMonitor.Run(this, _CurrentMap[_posscreen].ScreenN);
+
+        }
+
+        private void NurevaCaliFormDummy2_Load(object sender, EventArgs e)
+        {
+            TopMost = true;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // NurevaCaliFormDummy2
+            // 
+            this.AutoScaleDimensions = new SizeF(7F, 15F);
+            this.AutoScaleMode = AutoScaleMode.Font;
+            this.BackColor = Color.White;
+            this.ClientSize = new Size(1920, 997);
+            this.Font = new Font("Arial", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            this.FormBorderStyle = FormBorderStyle.None;
+            this.Name = "NurevaCaliFormDummy2";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.Text = "NurevaCaliForm2";
+            this.WindowState = FormWindowState.Maximized;
+            this.Load += new EventHandler(this.NurevaCaliFormDummy2_Load);
+            this.ResumeLayout(false);
+        }
+    }
+
+}
