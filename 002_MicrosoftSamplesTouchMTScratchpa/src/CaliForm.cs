@@ -10,7 +10,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
     using System.Windows.Forms;
     using System.Threading.Tasks;
     using CoreSHID;
-    using Touch;
 
     public class CaliForm : Form
     {

@@ -52,7 +52,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 
-                Application.Run(new StartupForm());
+                Application.Run(new WelcomeForm());
 
                 // Release the mutex, otherwise it is not possible to recreate it until the app exits entirely.
                 mutex.ReleaseMutex();

@@ -8,8 +8,6 @@ using System.Threading;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using TouchConfig;
-using Microsoft.Samples.Touch.MTScratchpad;
 using CoreSHID;
 using Microsoft.Win32;
 using Microsoft.Samples.Touch.MTScratchpadWMTouch;

@@ -146,6 +146,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // This has to run before setButton, which builds file paths from the two setting names
             // chosen here.
             prepareButtonSetting();
+            getautodetectversion();
             setButton();
             //==============check user mapping =
             _CurrentMap = _setting.MatchMap;

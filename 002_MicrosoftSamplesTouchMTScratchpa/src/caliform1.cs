@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using static Microsoft.Samples.Touch.MTScratchpadWMTouch.NurevaCaliOption;
 
 namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 {
-    public class NurevaCaliFormDummy1 : Form
+    public class QuavadexCaliFormDummy1 : Form
     {
         List<MatchMappping> _CurrentMap;
         Boolean _bkimageenable;
@@ -16,7 +15,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private PictureBox _escexiticon;
         private PictureBox _speakericon;
 
-        public  NurevaCaliFormDummy1(List<MatchMappping> maplist, int screenposition, Boolean backgroundenable)
+        public  QuavadexCaliFormDummy1(List<MatchMappping> maplist, int screenposition, Boolean backgroundenable)
         {
             InitializeComponent();
             _CurrentMap = maplist;
@@ -52,22 +51,22 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         }
 
-        private void NurevaCaliFormDummy1_Load(object sender, EventArgs e)
+        private void QuavadexCaliFormDummy1_Load(object sender, EventArgs e)
         {
             // Set on load rather than in the designer, so it applies once the window handle exists
             // and after it has been moved to its monitor.
             TopMost = true;
         }
 
-        private void NurevaCaliFormDummy1_MaximumSizeChanged(object sender, EventArgs e)
+        private void QuavadexCaliFormDummy1_MaximumSizeChanged(object sender, EventArgs e)
         {
         }
 
-        private void NurevaCaliFormDummy1_SizeChanged(object sender, EventArgs e)
+        private void QuavadexCaliFormDummy1_SizeChanged(object sender, EventArgs e)
         {
         }
 
-        private void NurevaCaliFormDummy1_FormClosing(object sender, FormClosingEventArgs e)
+        private void QuavadexCaliFormDummy1_FormClosing(object sender, FormClosingEventArgs e)
         {
         }
 
@@ -106,7 +105,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             this._speakericon.TabStop = false;
             this._speakericon.Visible = false;
             // 
-            // NurevaCaliFormDummy1
+            // QuavadexCaliFormDummy1
             // 
             this.AutoScaleDimensions = new SizeF(7F, 15F);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -117,22 +116,22 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             this.Controls.Add(this._escexiticon);
             this.Font = new Font("Arial", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = FormBorderStyle.None;
-            this.Name = "NurevaCaliFormDummy1";
+            this.Name = "QuavadexCaliFormDummy1";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.Text = "NurevaCaliForm1";
+            this.Text = "QuavadexCaliForm1";
             this.WindowState = FormWindowState.Maximized;
-            this.MaximumSizeChanged += new EventHandler(this.NurevaCaliFormDummy1_MaximumSizeChanged);
-            this.FormClosing += new FormClosingEventHandler(this.NurevaCaliFormDummy1_FormClosing);
-            this.Load += new EventHandler(this.NurevaCaliFormDummy1_Load);
-            this.SizeChanged += new EventHandler(this.NurevaCaliFormDummy1_SizeChanged);
+            this.MaximumSizeChanged += new EventHandler(this.QuavadexCaliFormDummy1_MaximumSizeChanged);
+            this.FormClosing += new FormClosingEventHandler(this.QuavadexCaliFormDummy1_FormClosing);
+            this.Load += new EventHandler(this.QuavadexCaliFormDummy1_Load);
+            this.SizeChanged += new EventHandler(this.QuavadexCaliFormDummy1_SizeChanged);
             ((ISupportInitialize)(this._escexiticon)).EndInit();
             ((ISupportInitialize)(this._speakericon)).EndInit();
             this.ResumeLayout(false);
         }
     }
 
-    public class NurevaCaliFormDummy2 : Form
+    public class QuavadexCaliFormDummy2 : Form
     {
         List<MatchMappping> _CurrentMap;
         int _posscreen;
@@ -141,7 +140,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         MaskForm mask;
         private IContainer components;
 
-        public NurevaCaliFormDummy2(List<MatchMappping> maplist, int screenposition)
+        public QuavadexCaliFormDummy2(List<MatchMappping> maplist, int screenposition)
         {
             InitializeComponent();
             _CurrentMap = maplist;
@@ -188,7 +187,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         }
 
-        private void NurevaCaliFormDummy2_Load(object sender, EventArgs e)
+        private void QuavadexCaliFormDummy2_Load(object sender, EventArgs e)
         {
             TopMost = true;
         }
@@ -206,7 +205,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         {
             this.SuspendLayout();
             // 
-            // NurevaCaliFormDummy2
+            // QuavadexCaliFormDummy2
             // 
             this.AutoScaleDimensions = new SizeF(7F, 15F);
             this.AutoScaleMode = AutoScaleMode.Font;
@@ -214,12 +213,12 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             this.ClientSize = new Size(1920, 997);
             this.Font = new Font("Arial", 9F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
             this.FormBorderStyle = FormBorderStyle.None;
-            this.Name = "NurevaCaliFormDummy2";
+            this.Name = "QuavadexCaliFormDummy2";
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
-            this.Text = "NurevaCaliForm2";
+            this.Text = "QuavadexCaliForm2";
             this.WindowState = FormWindowState.Maximized;
-            this.Load += new EventHandler(this.NurevaCaliFormDummy2_Load);
+            this.Load += new EventHandler(this.QuavadexCaliFormDummy2_Load);
             this.ResumeLayout(false);
         }
     }

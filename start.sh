@@ -1,0 +1,16 @@
+#!/bin/sh
+# Builds the program and starts it from its output folder with the stand-ins of stubs/.
+# Uses the X display in DISPLAY, or a new Xvfb with two screens of different sizes.
+# PCT_PANELS picks another stand-in panel file (e.g. panels-one.txt for one panel).
+set -e
+cd "$(dirname "$0")"
+make -s -C stubs
+dotnet build -v q -nologo 002_MicrosoftSamplesTouchMTScratchpa/MTScratchpadWMTouch.csproj
+OUT=002_MicrosoftSamplesTouchMTScratchpa/bin/Debug/net48
+make -s -C stubs install DEST="$PWD/$OUT" >/dev/null
+cd "$OUT"
+export LD_LIBRARY_PATH="$PWD${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
+if [ -z "$DISPLAY" ]; then
+  exec xvfb-run -a -s "-screen 0 1920x1080x24 -screen 1 1280x1024x24 +xinerama" mono MTScratchpadWMTouch.exe
+fi
+exec mono MTScratchpadWMTouch.exe
