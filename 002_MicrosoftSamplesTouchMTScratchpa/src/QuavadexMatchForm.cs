@@ -726,6 +726,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             string QuavadexUtilityfile = System.IO.Path.Combine(application_data_folder, "Quavadex", "Quavadex Wall utility", "PCTUtility.xml");
 
             _setting.MatchMap = _CurrentMap;
+            Directory.CreateDirectory(Path.GetDirectoryName(QuavadexUtilityfile));
             Helper.WriteXML(_setting, QuavadexUtilityfile);
         }
 

@@ -563,8 +563,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 RemapTouchinjectForm dialog = new RemapTouchinjectForm(_CurrentMap, _finddevice.pctdevlist, _hidwin);
                 dialog.PCTResolution = this.type_resolution;
 
-                dialog.ShowDialog();
-                this.Show();
+                // Not modal: the form hides itself to the tray, which would end a modal dialog.
+                dialog.FormClosed += delegate { this.Show(); };
+                dialog.Show();
             }
             else
             {
@@ -759,12 +760,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private myXml readXml()
         {
             var defConfig=defaultXml();
-            if (!File.Exists("PCTUtility.xml"))
+            string settingfile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Quavadex", "Quavadex Wall utility", "PCTUtility.xml");
+            if (!File.Exists(settingfile))
             {
                 return defConfig;
             }
             
-            myXml s = Helper.ReadXML<myXml>("PCTUtility.xml");
+            myXml s = Helper.ReadXML<myXml>(settingfile);
             // An empty firmware list in the file is replaced with the built-in presets. Other
             // values from the file are kept.
             if(s.FwIdItems.Count==0)
