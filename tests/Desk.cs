@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Microsoft.Samples.Touch.MTScratchpadWMTouch;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +49,52 @@ namespace Tests
             thread.Start();
             ready.WaitOne();
             _host = host;
+        }
+
+        public static readonly string SettingFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Quavadex", "Quavadex Wall utility", "PCTUtility.xml");
+
+        /// <summary>
+        /// Saves a matching as the program keeps it: display i+1 paired with the panel of handle
+        /// panels[i]. No panels: no matching saved at all.
+        /// </summary>
+        public static void SaveMatching(params int[] panels)
+        {
+            File.Delete(SettingFile);
+            if (panels.Length == 0)
+                return;
+            var screens = new Findscreen();
+            screens.getscreen();
+            var devices = new Finddevice();
+            devices.getdevicefunction();
+            var setting = new myXml();
+            for (int i = 0; i < panels.Length; i++)
+            {
+                var dev = devices.pctdevlist.First(d => (int)d.DeviceHandle == panels[i]);
+                setting.MatchMap.Add(new MatchMappping { MapIndex = i, ScreenN = screens.displaylist[i], TouchPathString = dev.TouchScreenpathstring, ControlModulePathString = dev.CMVendorCMDpathstring });
+            }
+            Directory.CreateDirectory(Path.GetDirectoryName(SettingFile));
+            Helper.WriteXML(setting, SettingFile);
+        }
+
+        /// <summary>
+        /// Opens the main window as Program does and waits until its Load is through, message
+        /// boxes answered on the way.
+        /// </summary>
+        public static WelcomeForm ShowMain()
+        {
+            lock (Messages)
+                Messages.Clear();
+            WelcomeForm main = null;
+            bool loaded = false;
+            UiLater(() => { main = new WelcomeForm(); main.Show(); loaded = true; });
+            Until(() => loaded, "the main window");
+            return main;
+        }
+
+        public static bool Said(string text)
+        {
+            lock (Messages)
+                return Messages.Any(m => m.Contains(text));
         }
 
         public static void Ui(Action a)
