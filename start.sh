@@ -4,6 +4,7 @@
 # PCT_PANELS picks another stand-in panel file (e.g. panels-one.txt for one panel).
 set -e
 cd "$(dirname "$0")"
+export ALSA_CONFIG_PATH="/usr/share/alsa/alsa.conf:$PWD/stubs/asound.conf"
 make -s -C stubs
 dotnet build -v q -nologo 002_MicrosoftSamplesTouchMTScratchpa/MTScratchpadWMTouch.csproj
 OUT=002_MicrosoftSamplesTouchMTScratchpa/bin/Debug/net48

@@ -3,6 +3,7 @@
 # screens of different sizes.
 set -e
 cd "$(dirname "$0")"
+export ALSA_CONFIG_PATH="/usr/share/alsa/alsa.conf:$PWD/stubs/asound.conf"
 make -s -C stubs
 dotnet build -nologo -v q tests
 make -s -C stubs install DEST="$PWD/tests/bin/Debug/net48" >/dev/null

@@ -128,7 +128,7 @@ namespace Tests
 
         public static Form Open(string typeName)
         {
-            return Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible));
+            return Ui(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible));
         }
 
         /// <summary>

@@ -493,7 +493,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     if (CaliIndex + 1 == _CurrentMap.Count)
                     {
                         CalibrationDone = 1;
-                        this.Invoke(new MethodInvoker(this.finishCalibration));
+                        // Not waited for: the result dialog closes on a touch, which comes in on this
+                        // thread when the fit finished before the await.
+                        this.BeginInvoke(new MethodInvoker(this.finishCalibration));
                     }
                     else
                     {
@@ -1168,6 +1170,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // Detaching first stops any touch from reaching this form while its helper forms are
             // being closed.
             _hidwin.OnTouch -= _hidwin_OnTouch;
+            // A closed dialog is not disposed, so its timers would still tick on the icons cleared below.
+            timer1.Stop();
+            timer2.Stop();
 
             for (int i = 0; i < TotalScreenNumber - 1; i++)
             {

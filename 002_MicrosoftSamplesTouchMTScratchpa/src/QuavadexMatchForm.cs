@@ -738,6 +738,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private void QuavadexMatchForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             this._hidwin.OnTouch -= _hidwin_OnTouch;
+            // A closed dialog is not disposed, so its timer would still tick on the forms cleared below.
+            timer1.Stop();
             if (!mapsuccess)
             {
                 this._hidwin.tipon();
