@@ -42,7 +42,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         public void Draw(Graphics g)
         {
             foreach (Stroke stroke in _strokes)
-                stroke.Draw(g);
+                stroke.DrawCurve(g);
         }
     }
 }

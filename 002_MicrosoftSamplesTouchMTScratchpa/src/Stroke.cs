@@ -50,20 +50,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             }
         }
 
-        /// <summary>
-        /// Draws the whole stroke as line segments.
-        /// </summary>
-        public void Draw(Graphics g)
-        {
-            if (_points.Count < 2)
-                return;
-            using (Pen pen = makePen())
-            {
-                g.SmoothingMode = SmoothMode;
-                g.DrawLines(pen, _points.ToArray());
-            }
-        }
-
         private Pen makePen()
         {
             Pen pen = new Pen(Color, PenWidth);
