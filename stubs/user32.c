@@ -67,11 +67,6 @@ EXPORT unsigned int GetRawInputDeviceInfo(void *hDevice, unsigned int command, v
     return FAIL;
 }
 
-EXPORT unsigned int GetRawInputDeviceInfoA(void *h, unsigned int c, void *p, unsigned int *s)
-{
-    return GetRawInputDeviceInfo(h, c, p, s);
-}
-
 /* ---------- registration, FIFO reader, reports ---------- */
 
 struct reg { unsigned page, usage; unsigned long hwnd; };
@@ -380,10 +375,6 @@ EXPORT int SetWindowLong(void *hwnd, int index, int value)
     return old;
 }
 
-EXPORT int GetWindowLongA(void *h, int i) { return GetWindowLong(h, i); }
-EXPORT int GetWindowLongW(void *h, int i) { return GetWindowLong(h, i); }
-EXPORT int SetWindowLongA(void *h, int i, int v) { return SetWindowLong(h, i, v); }
-EXPORT int SetWindowLongW(void *h, int i, int v) { return SetWindowLong(h, i, v); }
 
 /* No shell windows (taskbar, tray) on these machines. */
 EXPORT void *FindWindow(const char *cls, const char *name) { (void)cls; (void)name; return NULL; }
@@ -391,8 +382,6 @@ EXPORT void *FindWindowEx(void *parent, void *after, const char *cls, const char
 {
     (void)parent; (void)after; (void)cls; (void)name; return NULL;
 }
-EXPORT void *FindWindowA(const char *c, const char *n) { return FindWindow(c, n); }
-EXPORT void *FindWindowExA(void *p, void *a, const char *c, const char *n) { return FindWindowEx(p, a, c, n); }
 
 EXPORT int GetClientRect(void *hwnd, RECT *r)
 {
@@ -420,4 +409,3 @@ EXPORT void *SendMessage(void *hwnd, unsigned int msg, int wParam, int lParam)
 {
     (void)hwnd; (void)msg; (void)wParam; (void)lParam; return NULL;
 }
-EXPORT void *SendMessageA(void *h, unsigned int m, int w, int l) { return SendMessage(h, m, w, l); }
