@@ -54,6 +54,8 @@ namespace Tests
             for (int screen = 0; screen < 2; screen++)
             {
                 Desk.Until(() => Desk.Ui(() => (int)Desk.Get(cali, "CaliIndex") == screen && cali.Visible && !(bool)Desk.Get(cali, "_isCaliDone") && (int)Desk.Get(cali, "calibrationIndex") == 0), "display " + (screen + 1));
+                if (screen > 0)
+                    lift(panels[screen - 1]);
                 var points = Desk.Ui(() => (CaliPoint[,])Desk.Get(cali, "_caliPoints"));
                 int width = Desk.Ui(() => cali.Width);
                 int height = Desk.Ui(() => cali.Height);
@@ -66,10 +68,14 @@ namespace Tests
                     int y = (int)((points[c, r].ScreenLoc.Y - 4 + 2 * r + c) * 4095 / height);
                     touch[c, r] = new PointF((int)(x / 4095.0 * width) * 4095f / (width - 1), (int)(y / 4095.0 * height) * 4095f / (height - 1));
                     hold(panels[screen], x, y, 100);
-                    lift(panels[screen]);
-                    // As a person does: the next target once the icon has flown to it.
+                    // As a person does: a lift once the target is taken, the next target once the
+                    // icon has flown to it; the last target is lifted once the next display is up.
                     if (i < 8)
+                    {
+                        Desk.Until(() => Desk.Ui(() => (int)Desk.Get(cali, "calibrationIndex")) == i + 1, "target " + (i + 1) + " taken");
+                        lift(panels[screen]);
                         Desk.Until(() => Desk.Ui(() => ((List<PictureBox>)Desk.Get(cali, "_touchFullIcons")).Count == i + 1 && !((Timer)Desk.Get(cali, "timer2")).Enabled), "target " + (i + 2));
+                    }
                 }
 
                 string vendor = devices.pctdevlist.First(d => (int)d.DeviceHandle == Convert.ToInt32(panels[screen], 16)).VendorCMDpathstring;
@@ -98,7 +104,7 @@ namespace Tests
             }
 
             Desk.Until(() => Desk.Open("QuavadexShowDialogForm") != null, "the success dialog");
-            Desk.Tap("0x1001", 100, 100);
+            lift("0x2001");
             Desk.Until(() => Desk.Ui(() => main.Visible), "the main window again");
             Desk.Ui(() => main.Close());
         }

@@ -467,9 +467,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private async Task handleTouchUp(float x, float y)  //Calitarget
         {
 
-            // CalibrateState stays 1 from an accepted target until the next touch-up resets it to
-            // 0. One press can therefore fill at most one target, and the finger must be lifted
-            // before the next one counts.
+            // CalibrateState stays 1 from an accepted target until the next touch-up, or the next
+            // screen's start, resets it to 0. One press can therefore fill at most one target, and
+            // the finger must be lifted before the next one counts.
             if (!_isCaliDone && CalibrateState != 1 )  //ignore the touch point user touch during system processing
             {
                 CalibrateState = 1;
@@ -1152,6 +1152,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             this.Width = (int)_CurrentMap[index].ScreenN.BoundWidth;
             this.Height = (int)_CurrentMap[index].ScreenN.BoundHeight;
             calibrationIndex = 0;
+            CalibrateState = 0;
             _caliPoints = this.generateCaliPtsLocaiton(_caliSetting, Width, Height);
             this.Show(); 
         }
