@@ -68,13 +68,12 @@ namespace Tests
                     int y = (int)((points[c, r].ScreenLoc.Y - 4 + 2 * r + c) * 4095 / height);
                     touch[c, r] = new PointF((int)(x / 4095.0 * width) * 4095f / (width - 1), (int)(y / 4095.0 * height) * 4095f / (height - 1));
                     hold(panels[screen], x, y, 100);
-                    // As a person does: a lift once the target is taken, the next target once the
-                    // icon has flown to it; the last target is lifted once the next display is up.
+                    // As a person does: a lift once the icon has flown on to the next target; the
+                    // last target is lifted once the next display is up.
                     if (i < 8)
                     {
-                        Desk.Until(() => Desk.Ui(() => (int)Desk.Get(cali, "calibrationIndex")) == i + 1, "target " + (i + 1) + " taken");
-                        lift(panels[screen]);
                         Desk.Until(() => Desk.Ui(() => ((List<PictureBox>)Desk.Get(cali, "_touchFullIcons")).Count == i + 1 && !((Timer)Desk.Get(cali, "timer2")).Enabled), "target " + (i + 2));
+                        lift(panels[screen]);
                     }
                 }
 
