@@ -50,6 +50,37 @@ namespace Tests
         }
 
         [Fact]
+        public void EscWhileAControllerIsRetriedDoesNotLeaveTouchSwitchedOff()
+        {
+            Desk.SaveMatching(0x1001, 0x2001);
+            var main = Desk.ShowMain();
+            var devices = ((Finddevice)Desk.Get(main, "_finddevice")).pctdevlist;
+            // The first panel's controller does not answer; each command to it is retried for 4.5 s.
+            devices[0].VendorCMDpathstring = "gone";
+            int mark = Desk.LogMark();
+            Desk.Answers.Enqueue(DialogResult.Yes);
+            Desk.UiLater(() => Desk.Call(main, "picMatchingTool_Click", null, EventArgs.Empty));
+            Desk.Until(() => Desk.LogSince(mark).Any(l => l.StartsWith("SIS_BypassCommand gone tip mode 1")), "the first try");
+            Desk.Until(() => Desk.Open("QuavadexMatchForm") != null, "the matching form");
+            var match = (QuavadexMatchForm)Desk.Open("QuavadexMatchForm");
+            Desk.UiLater(() => Desk.Call(match, "QuavadexMatchForm_KeyDown", match, new KeyEventArgs(Keys.Escape)));
+
+            // Two failures are told, each closed by its OK button: matching cannot start, then
+            // touch cannot be switched back on for the first panel.
+            for (int i = 0; i < 2; i++)
+            {
+                Desk.Until(() => Desk.Open("QuavadexPerformMatchingDialogForm") != null, "the failure", 30);
+                var box = Desk.Open("QuavadexPerformMatchingDialogForm");
+                Desk.Ui(() => Desk.Call(box, "_btnPerformDone_Click", null, EventArgs.Empty));
+                Desk.Until(() => Desk.Ui(() => !box.Visible), "the failure closed");
+            }
+            Desk.Until(() => Desk.Ui(() => main.Visible), "the main window again");
+            Assert.False((bool)Desk.Get(Desk.Get(main, "_hidwin"), "_handon"));
+            Assert.EndsWith("tip mode 0", Desk.LogSince(mark).Last(l => l.StartsWith("SIS_BypassCommand " + devices[1].VendorCMDpathstring + " tip mode")));
+            Desk.Ui(() => main.Close());
+        }
+
+        [Fact]
         public void ThePanelTappedAgainIsNotPairedTwiceAndEscRestoresTheMap()
         {
             Desk.SaveMatching(0x1001, 0x2001);

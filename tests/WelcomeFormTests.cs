@@ -42,6 +42,28 @@ namespace Tests
         }
 
         [Fact]
+        public void LoadTakesTheDefaultButtonsWhenTheFirmwareIdToolWritesNothing()
+        {
+            Desk.SaveMatching();
+            string tool = Path.Combine(Desk.Folder, "chkid.bat");
+            string standIn = File.ReadAllText(tool);
+            File.WriteAllText(tool, "#!/bin/sh\nexit 1\n");
+            WelcomeForm main;
+            try
+            {
+                main = Desk.ShowMain();
+            }
+            finally
+            {
+                File.WriteAllText(tool, standIn);
+            }
+
+            Assert.Equal("4P", Desk.Get(main, "_settingbtn1"));
+            Assert.Equal("9P", Desk.Get(main, "_settingbtn2"));
+            Desk.Ui(() => main.Close());
+        }
+
+        [Fact]
         public void FindpctfwidRefusesWhatItCannotReadAndPicksTheResolution()
         {
             var main = Desk.Ui(() => new WelcomeForm());

@@ -264,15 +264,15 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     return;
                 }
 
-                // Resets the state for the next monitor. CalitrationParameterInitial then rebuilds
-                // the grid and starts again at target 0.
-                _isCaliDone = false;
-                _isTouchEventInhibit = false;
+                // Resets the state for the next monitor once CalitrationParameterInitial has
+                // rebuilt the grid and started again at target 0, so no touch comes in between.
                 this.CaliIndex++;
                 this.Invoke(new MethodInvoker(delegate()
                 {
                     this.CalitrationParameterInitial(this.CaliIndex);
                 }));
+                _isCaliDone = false;
+                _isTouchEventInhibit = false;
                 return;
             }
             else
@@ -563,7 +563,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             // calculate the length of a calibration parameter
             int paramSize = Marshal.SizeOf(typeof(CoordinateValue));
-            byte[] fullBuffer = new byte[paramSize];
+            byte[] fullBuffer = new byte[paramSize * (num / 9)];
             IntPtr ptr = Marshal.AllocHGlobal(fullBuffer.Length);
 
             CoordinateValueContainer CoordinateValueCont;
@@ -593,7 +593,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             }
             Marshal.Copy(fullBuffer, 0, ptr, fullBuffer.Length);
             CoordinateValueCont.CoordinateValue = ptr;
-            CoordinateValueCont.size = 1;
+            CoordinateValueCont.size = num / 9;
 
             //use multi-monitor for setting cordinator parameter
             for (int iDev = 0; iDev < _CurrentDev.Count; iDev++)
@@ -947,6 +947,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             this.Width = (int)_CurrentMap[index].ScreenN.BoundWidth;
             this.Height = (int)_CurrentMap[index].ScreenN.BoundHeight;
             //prepare drawing graphics
+            if (_graphDrawingArea != null)
+                _graphDrawingArea.Dispose();
+            if (_bmpDrawingArea != null)
+                _bmpDrawingArea.Dispose();
             _bmpDrawingArea = new Bitmap(this.Width, this.Height);
             _graphDrawingArea = Graphics.FromImage(_bmpDrawingArea);
 

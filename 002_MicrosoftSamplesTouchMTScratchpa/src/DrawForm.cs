@@ -79,8 +79,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             
             _CurrentDev=devlist;
             _setting = setting;
-            // Menu combo selection in Load later overwrites this width with 3, since index 2 of
-            // the items 1..7 is 3.
+            // Load selects this width in the menu combo when it is one of the items 1..7.
             this._pen_width = setting.penWidth;
             this._smoothing_mode = setting.smoothMode;
             this._enhance_smoothing_mode = setting.enhanceSmoothMode;
@@ -109,8 +108,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             }
 
             // Setting SelectedIndex raises SelectedIndexChanged, which sets the pen width and
-            // label.
-            toolStripcboPenWidth.SelectedIndex = 2;
+            // label. A width that is no item leaves nothing selected and the width as it is.
+            toolStripcboPenWidth.SelectedIndex = toolStripcboPenWidth.Items.IndexOf((int)_pen_width);
 
             // Index 0 is None, which writes nothing to the controller; this keeps startup from
             // sending a threshold command.
@@ -139,6 +138,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             Stroke trash = ActiveStrokes.Remove(e.Id);
 
             FinishedStrokes.Add(trash);
+            g.Dispose();
         }
        
         private void DrawForm_TouchMove(object sender, WMTouchEventArgs e)
@@ -162,6 +162,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // Draws only the newest segment directly on screen to keep each move cheap; full
             // redraws happen in Paint.
             curStroke.DrawLast(g);
+            g.Dispose();
         }
 
         private void DrawForm_Touchdown(object sender, WMTouchEventArgs e)

@@ -35,12 +35,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             xOver.Add(typeof(PointF), "Y", yAttrib);
 
            var serializer = new XmlSerializer(obj.GetType(), xOver);
-            // The writer is not closed if Serialize throws, leaving the file open.
-            var writer = new StreamWriter(filename);
-            
-            
-            serializer.Serialize(writer, obj);
-            writer.Close();
+            // The writer is closed even if Serialize throws, so the file is not left open.
+            using (var writer = new StreamWriter(filename))
+                serializer.Serialize(writer, obj);
 
         }
 
@@ -69,8 +66,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // DTDs are prohibited and no resolver is set, so the reader fetches no external
             // entities while parsing.
             var xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null });
-            T toReturn = (T)deserializer.Deserialize(xmlReader);
-            reader.Close();
+            T toReturn;
+            using (reader)
+                toReturn = (T)deserializer.Deserialize(xmlReader);
 
             return toReturn;
 

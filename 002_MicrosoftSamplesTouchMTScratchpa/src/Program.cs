@@ -7,10 +7,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
     static class Program
     {
         /// <summary>
-        /// The mutex is requested with initial ownership at type initialisation; WaitOne below then
-        /// succeeds at once in the copy that created it.
+        /// The mutex is created without an owner; WaitOne below takes it in the first copy only, and
+        /// the one ReleaseMutex gives it back.
         /// </summary>
-        static System.Threading.Mutex mutex = new System.Threading.Mutex(true, "{D009B2F1-7874-4C3D-B97C-3F1305B77F1A}");
+        static System.Threading.Mutex mutex = new System.Threading.Mutex(false, "{D009B2F1-7874-4C3D-B97C-3F1305B77F1A}");
         /// <summary>
         /// The main entry point for the application.
         /// </summary>

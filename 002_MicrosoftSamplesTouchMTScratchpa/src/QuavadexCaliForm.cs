@@ -305,9 +305,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                             };
 
                             // Invoke blocks this worker until the dialog is closed and the form
-                            // has closed.
+                            // has closed, so no other screen is reset after it.
                             this.Invoke(d);
                             pctreset_bypassret++;
+                            break;
                         }
                     }
 
@@ -453,7 +454,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 p.TX = (int)(p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
                 p.TY = (int)(p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
             }
-            // Touch-up only re-arms acceptance of the next target. It never records a point.
+            // Touch-up only re-arms acceptance of the next target and drops the samples of a touch
+            // held too briefly. It never records a point.
             handletouchupforNext(p.TX, p.TY);
 
         }
@@ -461,6 +463,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private void handletouchupforNext(float x, float y)  // App for PCT calibration
         {
             CalibrateState = 0;
+            _calipos.Clear();
 
         }
 
@@ -1030,8 +1033,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // fixed.
             SentBuffer[4] = mode;
 
-            // The command goes to every device. The result returned reflects only the last device
-            // tried.
+            // The command goes to every device. The result is true only when every device took it.
+            bool everyret = true;
             for (int i = 0; i < _CurrentDev.Count;i++ )
             {
                 string devPath = _CurrentDev[i].VendorCMDpathstring;
@@ -1047,9 +1050,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                             break;
                     }
                 }
+                everyret = everyret && ret;
             }
 
-            return ret;
+            return ret && everyret;
         }
 
         #region helper functions
@@ -1116,6 +1120,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             
             WindowsAPI.MoveWindowToMonitor.Run(this, _CurrentMap[index].ScreenN);
             laTipInfo.Visible = true;
+            foreach (PictureBox icon in _touchFullIcons) icon.Dispose();
+            foreach (PictureBox icon in _caliIcons) icon.Dispose();
             _touchFullIcons.Clear();
             this.Controls.Add(_escexitIcon);
             this.Controls.Add(_speakerIcon);
@@ -1162,7 +1168,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         }
         private void QuavadexCaliForm_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Escape)
+            // Not while initialPCT still runs: it would cover the screens again after FormClosing.
+            if (e.KeyCode == Keys.Escape && !_doinit)
                 this.Close();         
         }
         private void QuavadexCaliForm_FormClosing(object sender, FormClosingEventArgs e)

@@ -456,19 +456,21 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 				p.TX = (int)((double)p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
 				p.TY = (int)((double)p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
 			}				
-			// Touch-up only re-arms capture for the next target. It does not record a point.
+			// Touch-up only re-arms capture for the next target and drops the samples of a touch
+			// held too briefly. It does not record a point.
 			handletouchupforNext((float)p.TX, (float)p.TY);
 		}
 
 		private void handletouchupforNext(float x, float y)
 		{
 			CalibrateState = 0;
+			_calipos.Clear();
 		}
 
 		/// <summary>
 		/// Records the current target's position after a touch has been held for 100 move samples.
-		/// CalibrateState 1 blocks further captures until touch-up sets it back to 0. This gives
-		/// one capture per touch.
+		/// CalibrateState 1 blocks further captures until touch-up, or the next screen's start, sets
+		/// it back to 0. This gives one capture per touch.
 		/// </summary>
 		private async Task handleTouchUp(float x, float y)
 		{
@@ -544,7 +546,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 					await Task.Run(new Action(caliDone));
 
 					// Only when the last mapped screen is done does the form show the completion
-					// dialog and close.
+					// dialog and close; otherwise the next mapped screen starts.
 					if (CaliIndex + 1 == _CurrentMap.Count)
 					{
 						//all screen had finish calibration
@@ -567,6 +569,12 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 							_hidwin.OnTouch += new System.EventHandler<CoreSHID.TouchEventArgs>(_hidwin_OnTouch);
 							Close();
 						}));
+					}
+					else
+					{
+						_isCaliDone = false;
+						CaliIndex++;
+						this.Invoke(new MethodInvoker(() => CalitrationParameterInitial(CaliIndex)));
 					}
 				}
 			}
@@ -965,7 +973,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 		/// <summary>
 		/// Sends a bypass command with header 1, 1, 0, 0 and the mode byte to every device's vendor
-		/// path. Mode 1 is used before calibration and mode 0 on close.
+		/// path. Mode 1 is used before calibration and mode 0 on close. True only when every device
+		/// took the command.
 		/// </summary>
 		private bool sisSetTipOnOffMode(byte mode)
 		{
@@ -982,12 +991,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			SentBuffer[3] = (byte)0;
 			SentBuffer[4] = mode;
 
+			bool everyret = true;
 			for (int i = 0; i < _CurrentDev.Count; i++)
 			{
 				string vendorCMDpathstring = this._CurrentDev[i].VendorCMDpathstring;
 				ret = SIS_BypassCommand(SentBuffer, vendorCMDpathstring, RecvBuffer) == 0 ? true : false;
+				everyret = everyret && ret;
 			}
-			return ret;
+			return ret && everyret;
 		}
 
 		/// <summary>
@@ -1068,6 +1079,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 			WindowsAPI.MoveWindowToMonitor.Run(this, _CurrentMap[index].ScreenN);
 			this.laTipInfo.Visible = true;
+			foreach (PictureBox icon in _touchFullIcons) icon.Dispose();
+			foreach (PictureBox icon in _caliIcons) icon.Dispose();
 			_touchFullIcons.Clear();
 			
 			this.Controls.Add(_escexitIcon);
@@ -1110,6 +1123,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			this.Height = (int)_CurrentMap[index].ScreenN.BoundHeight;
 
 			calibrationIndex = 0;
+			CalibrateState = 0;
 			_caliPoints = generateCaliPtsLocaiton(_caliSetting, this.Width, this.Height);
 
 			this.Show();
@@ -1119,7 +1133,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 		#region Touch events
 		private void QuavadexCaliFormSingle_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.KeyCode == Keys.Escape)
+			// Not while initialPCT still runs: it would switch touch off again after FormClosing.
+			if (e.KeyCode == Keys.Escape && !_doinit)
 			{
 				Close();
 			}

@@ -480,7 +480,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         _setting.MatchMap = _CurrentMap;
                         mapsuccess = true;
                         WriteXml();
-                        _successPlayer.Play();
+                        // Esc or FormClosing may have dropped the players on the UI thread by now.
+                        _successPlayer?.Play();
                         Invoke((MethodInvoker)(delegate ()
                         {
                             Close();
@@ -632,6 +633,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                             string content = "Unable to activate touch in order to perform matching.  #Reset Quavadex Wall by holding power button for 15 seconds &until LED flashes RED/GREEN/BLUE, and then release.";
                             QuavadexPerformMatchingDialogForm performdialog = new QuavadexPerformMatchingDialogForm(content);
                             performdialog.ShowDialog();
+                            performdialog.Dispose();
                             Close();
                         }));
                     }
@@ -645,8 +647,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// <summary>
         /// Sends the same 60-byte vendor request to each device's VendorCMDpathstring, with the
         /// mode in byte 4. Each failing device is retried up to 9 more times, 500 ms apart, so a
-        /// dead device costs about 4.5 s. The value returned is the outcome for the last device in
-        /// the list only.
+        /// dead device costs about 4.5 s. The value returned is true only when every device took the
+        /// command.
         /// </summary>
         private bool sisSetTipOnOffMode(byte mode)
         {
@@ -673,6 +675,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             request[3] = 0x00;
             request[4] = mode;//set tip off/on
 
+            bool everyreply = true;
             for (int i = 0; i < _CurrentDev.Count; i++)
             {
                 string cmpathstring = _CurrentDev[i].VendorCMDpathstring;
@@ -696,8 +699,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         }
                     }
                 }
+                everyreply = everyreply && reply;
             }
-            return reply;
+            return reply && everyreply;
         }
 
         /// <summary>
@@ -785,13 +789,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         }
 
         /// <summary>
-        /// Esc is honoured only after Load has finished creating the helper forms. It puts the
+        /// Esc is honoured only after Load has finished creating the helper forms and initialPCT
+        /// is through, since that would switch touch off again after FormClosing. It puts the
         /// mapping taken at construction back into settings and writes it to the file before
         /// closing, so a cancelled run leaves the file as it was.
         /// </summary>
         private void QuavadexMatchForm_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Escape && Esc_En_Flage)
+            if (e.KeyCode == Keys.Escape && Esc_En_Flage && !_doinit)
             {
                 _CurrentMap = _BackupMap;// recover to original setting
                 _setting.MatchMap = _BackupMap;

@@ -32,16 +32,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             _btnPerformDone.Visible = true;
             
-            // Both separators are searched from the start, so only the first "#" and the first "&"
-            // count.
+            // Only the first "#" and the first "&" after it count.
             int cindex = _outmsg.IndexOf("#", 0);
-            int dindex = _outmsg.IndexOf("&", 0);
+            int dindex = _outmsg.IndexOf("&", cindex + 1);
             // With no "#", the whole message is line one, even if it holds an "&".
             if (cindex != -1)
             {
                 outa = _outmsg.Substring(0, cindex);
-                // An "&" that comes before the "#" gives a negative length here, and Substring
-                // throws.
                 if (dindex != -1)
                 {
                     outb = _outmsg.Substring(cindex + 1, dindex - cindex - 1);

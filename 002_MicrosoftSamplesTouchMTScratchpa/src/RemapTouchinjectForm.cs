@@ -31,8 +31,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// </summary>
         private ConcurrentDictionary<IntPtr, MatchMappingHandle> _CurrentMap = new ConcurrentDictionary<IntPtr, MatchMappingHandle>();
         /// <summary>
-        /// Contacts still down, keyed by contact id. Ids from different sensors share this key
-        /// space.
+        /// Contacts still down, keyed by the sensor's place in the device list and its contact id,
+        /// so alike ids of different sensors stay apart. The key is also the injected id.
         /// </summary>
         private ConcurrentDictionary<int, CoreSHID.TouchPointData> _Previoustp = new ConcurrentDictionary<int, CoreSHID.TouchPointData>();
         /// <summary>
@@ -169,7 +169,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                             foreach (CoreSHID.TouchPointDataFormat8byte preptp in receiveevents.Points)
                             {
                                 CoreSHID.TouchPointData tpd;
-                                if (_Previoustp.TryGetValue(preptp.Id, out tpd))
+                                int key = _CurrentDev.FindIndex(d => d.DeviceHandle == preptp.HHandle) * 256 + preptp.Id;
+                                if (_Previoustp.TryGetValue(key, out tpd))
                                 {
                                     // An UP is stored so it gets injected once. It is then removed
                                     // after the Touch call.
@@ -192,12 +193,12 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                                 else
                                 {
                                     tpd = new CoreSHID.TouchPointData();
-                                    // A MOVE or UP for an unknown id is injected as DOWN, so the
-                                    // system never gets a contact without a start. An UP for an
-                                    // unknown id therefore opens a contact instead of closing one.
-                                    if (preptp.Flags != TOUCHEVENTF_DOWN)
+                                    // A MOVE for an unknown id is injected as DOWN, so the system
+                                    // never gets a contact without a start. An UP for an unknown id
+                                    // has nothing to close and is dropped.
+                                    if (preptp.Flags == TOUCHEVENTF_MOVE)
                                     {
-                                        tpd.Id = preptp.Id;
+                                        tpd.Id = key;
                                         tpd.Flags = TOUCHEVENTF_DOWN;
                                         tpd.Dhandle = preptp.HHandle;
                                         tpd.TX = preptp.TX;
@@ -206,11 +207,11 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                                         tpd.Pressure = 0;
                                         tpd.Time = preptp.Time;
                                         tpd.Width = preptp.Width;
-                                        _Previoustp.TryAdd(preptp.Id, tpd);
+                                        _Previoustp.TryAdd(key, tpd);
                                     }
                                     if (preptp.Flags == TOUCHEVENTF_DOWN)
                                     {
-                                        tpd.Id = preptp.Id;
+                                        tpd.Id = key;
                                         tpd.Flags = preptp.Flags;
                                         tpd.Dhandle = preptp.HHandle;
                                         tpd.Height = preptp.Height;
@@ -219,7 +220,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                                         tpd.TX = preptp.TX;
                                         tpd.TY = preptp.TY;
                                         tpd.Width = preptp.Width;
-                                        _Previoustp.TryAdd(preptp.Id, tpd);
+                                        _Previoustp.TryAdd(key, tpd);
                                     }
                                 }
                             }

@@ -18,7 +18,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             PointF[] _settingPoints = new PointF[9];
 
-            // These are flattened row by row, so index 4 is the centre touch CaliPoints[1, 1].
+            // CaliPoints is [column, row], so these are flattened column by column: index 4 is the
+            // centre touch CaliPoints[1, 1], 1 the left-middle one and 3 the top-middle one.
             _settingPoints[0] = CaliPoints[0, 0].TouchLoc;
             _settingPoints[1] = CaliPoints[0, 1].TouchLoc;
             _settingPoints[2] = CaliPoints[0, 2].TouchLoc;

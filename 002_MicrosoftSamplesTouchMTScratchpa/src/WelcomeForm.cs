@@ -115,9 +115,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             int picxy = 100;
             DateTime _dateTime=DateTime.Now;
 
-            // The hh specifier is the 12-hour clock, so runs twelve hours apart within the same
-            // minute append to the same file name.
-            _logfilename = Path.Combine("log", String.Format("Log{0:yyyy}{0:MM}{0:dd}-{0:hh}{0:mm}.txt", _dateTime));
+            // One log file per start minute, on the 24-hour clock.
+            _logfilename = Path.Combine("log", String.Format("Log{0:yyyy}{0:MM}{0:dd}-{0:HH}{0:mm}.txt", _dateTime));
 
             // The settings must be loaded before the first log call, since log reads
             // _setting.SaveLog.
@@ -467,11 +466,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private void picHelpButton_Click(object sender, EventArgs e)
         {
                 Version v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-            // 864000000000 ticks is one day, and Revision counts two-second steps. Build is a day
-            // count starting at 1, so Build 1 with Revision 0 gives midnight on the first day of
-            // year 1. Adding 1999 years then moves that into year 2000.
-            DateTime dt = new DateTime((v.Build - 1) * 864000000000 + v.Revision * 10000000L * 2);
-            DateTime CompileDate = dt.AddYears(1999);
+            // Build counts the days since 1 January 2000, and Revision the two-second steps since
+            // midnight.
+            DateTime dt = new DateTime(2000, 1, 1).AddDays(v.Build).AddSeconds(v.Revision * 2);
+            DateTime CompileDate = dt;
 
             string fwId;
             if (string.IsNullOrEmpty(_fwID))
@@ -489,11 +487,11 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         private void picMatchingTool_Click(object sender, EventArgs e)
         {
-            // The warning branch is taken when the counts differ, or when neither count is 2. Both
-            // branches only reach the matching dialog after the Yes prompt.
+            // The warning branch is taken when the counts differ, or when both are under 2. Only
+            // the other branch reaches the matching dialog, after the Yes prompt.
             if ((_findscreen.displaylist.Count != _finddevice.pctdevlist.Count)
-                ||( (_finddevice.pctdevlist.Count!=2)
-                &&(_findscreen.displaylist.Count != 2)
+                ||( (_finddevice.pctdevlist.Count<2)
+                &&(_findscreen.displaylist.Count < 2)
                 )
                 )
             {
@@ -629,6 +627,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 // picture box stretches the image to 100 px.
                 g.DrawString(text, fontToUse, brushToUse, new Point(160, 180));
             }
+            fontToUse.Dispose();
+            brushToUse.Dispose();
             return dest;
         }
 
@@ -638,8 +638,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // The old output is deleted first, so a failed run cannot leave a stale ID to be read.
             // Only the first line of the new output is returned.
             System.IO.File.Delete("fwid.log");
-            // If either helper is missing, the result is an empty string, which findpctfwid
-            // reports as File_NF.
+            // If either helper is missing or writes no output, the result is an empty string, which
+            // findpctfwid reports as File_NF.
             if (File.Exists("GetFirmwareId.exe") && File.Exists("chkid.bat"))
             {
                 Process p = new Process();
@@ -648,6 +648,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 p.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                 p.Start();
                 p.WaitForExit();
+                if (!File.Exists("fwid.log"))
+                    return string.Empty;
                 string s;
                 StreamReader sr = new StreamReader("fwid.log");
                 s = sr.ReadLine();
