@@ -1034,7 +1034,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             SentBuffer[4] = mode;
 
             // The command goes to every device. The result is true only when every device took it.
-            bool everyret = true;
+            bool everyret = _CurrentDev.Count > 0;
             for (int i = 0; i < _CurrentDev.Count;i++ )
             {
                 string devPath = _CurrentDev[i].VendorCMDpathstring;
@@ -1053,7 +1053,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 everyret = everyret && ret;
             }
 
-            return ret && everyret;
+            return everyret;
         }
 
         #region helper functions
@@ -1120,8 +1120,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             
             WindowsAPI.MoveWindowToMonitor.Run(this, _CurrentMap[index].ScreenN);
             laTipInfo.Visible = true;
-            foreach (PictureBox icon in _touchFullIcons) icon.Dispose();
-            foreach (PictureBox icon in _caliIcons) icon.Dispose();
+            foreach (PictureBox icon in _touchFullIcons)
+                icon.Dispose();
+            foreach (PictureBox icon in _caliIcons)
+                icon.Dispose();
             _touchFullIcons.Clear();
             this.Controls.Add(_escexitIcon);
             this.Controls.Add(_speakerIcon);

@@ -991,14 +991,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			SentBuffer[3] = (byte)0;
 			SentBuffer[4] = mode;
 
-			bool everyret = true;
+			bool everyret = _CurrentDev.Count > 0;
 			for (int i = 0; i < _CurrentDev.Count; i++)
 			{
 				string vendorCMDpathstring = this._CurrentDev[i].VendorCMDpathstring;
 				ret = SIS_BypassCommand(SentBuffer, vendorCMDpathstring, RecvBuffer) == 0 ? true : false;
 				everyret = everyret && ret;
 			}
-			return ret && everyret;
+			return everyret;
 		}
 
 		/// <summary>
@@ -1079,8 +1079,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 			WindowsAPI.MoveWindowToMonitor.Run(this, _CurrentMap[index].ScreenN);
 			this.laTipInfo.Visible = true;
-			foreach (PictureBox icon in _touchFullIcons) icon.Dispose();
-			foreach (PictureBox icon in _caliIcons) icon.Dispose();
+			foreach (PictureBox icon in _touchFullIcons)
+				icon.Dispose();
+			foreach (PictureBox icon in _caliIcons)
+				icon.Dispose();
 			_touchFullIcons.Clear();
 			
 			this.Controls.Add(_escexitIcon);

@@ -675,7 +675,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             request[3] = 0x00;
             request[4] = mode;//set tip off/on
 
-            bool everyreply = true;
+            bool everyreply = _CurrentDev.Count > 0;
             for (int i = 0; i < _CurrentDev.Count; i++)
             {
                 string cmpathstring = _CurrentDev[i].VendorCMDpathstring;
@@ -701,7 +701,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 }
                 everyreply = everyreply && reply;
             }
-            return reply && everyreply;
+            return everyreply;
         }
 
         /// <summary>

@@ -468,8 +468,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 Version v = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
             // Build counts the days since 1 January 2000, and Revision the two-second steps since
             // midnight.
-            DateTime dt = new DateTime(2000, 1, 1).AddDays(v.Build).AddSeconds(v.Revision * 2);
-            DateTime CompileDate = dt;
+            DateTime CompileDate = new DateTime(2000, 1, 1).AddDays(v.Build).AddSeconds(v.Revision * 2);
 
             string fwId;
             if (string.IsNullOrEmpty(_fwID))
