@@ -6,8 +6,8 @@ set -e
 cd "$(dirname "$0")"
 export ALSA_CONFIG_PATH="/usr/share/alsa/alsa.conf:$PWD/stubs/asound.conf"
 make -s -C stubs
-dotnet build -v q -nologo 002_MicrosoftSamplesTouchMTScratchpa/MTScratchpadWMTouch.csproj
-OUT=002_MicrosoftSamplesTouchMTScratchpa/bin/Debug/net48
+dotnet build -v q -nologo MTScratchpadWMTouch/MTScratchpadWMTouch.csproj
+OUT=MTScratchpadWMTouch/bin/Debug/net48
 make -s -C stubs install DEST="$PWD/$OUT" >/dev/null
 cd "$OUT"
 export LD_LIBRARY_PATH="$PWD${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}" MONO_IOMAP=all
