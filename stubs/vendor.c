@@ -1,8 +1,7 @@
-/* Stand-in for the panel controller's vendor library (coretronic_sp_88.dll, also imported as
- * privora_sp_88.dll) on machines without Windows. Answers for the vendor collections of the
- * stand-in panel file (PCT_PANELS), keeps each panel's tip mode, and prints every command and
- * every calibration block it is given. Loaded by Mono as libcoretronic_sp_88.so and
- * libprivora_sp_88.so (a symlink, so both names share one state). */
+/* Stand-in for the panel controller's vendor library (coretronic_sp_88.dll) on machines without
+ * Windows. Answers for the vendor collections of the stand-in panel file (PCT_PANELS), keeps each
+ * panel's tip mode, and prints every command and every calibration block it is given. Loaded by
+ * Mono as libcoretronic_sp_88.so. */
 #include "pct.h"
 #include <stdint.h>
 

@@ -722,13 +722,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         }
 
 
-        [DllImport("privora_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("coretronic_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SIS_setCoordinateParam(CaliparameterContainer CaliBufferContainer);
 
-        [DllImport("privora_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("coretronic_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SIS_setCoordinateValue(CoordinateValueContainer CoordinateBufferContainer);
 
-        [DllImport("privora_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("coretronic_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SIS_BypassCommand(byte[] sentBuffer, string devPath, byte[] receivedBuffer);
 
       

@@ -45,13 +45,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         List<MatchMappping> _CurrentMap;
 
-        [DllImport("privora_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("coretronic_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SIS_setCoordinateParam(CaliparameterContainer CaliBufferContainer);
 
-        [DllImport("privora_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("coretronic_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SIS_setCoordinateValue(CoordinateValueContainer CoordinateBufferContainer);
         
-        [DllImport("privora_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("coretronic_sp_88.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern int SIS_BypassCommand(Byte[] sentBuffer, string devPath, Byte[] receivedBuffer);
 
         private enum ErrCode:int
