@@ -84,7 +84,7 @@ namespace CoreSHID
                 return;
 
             List<TouchPointDataFormat8byte> points = new List<TouchPointDataFormat8byte>();
-            int count = Math.Min((int)data.data.TouchCount, data.data.Touch.Length);
+            int count = Math.Min(data.data.TouchCount, data.data.Touch.Length);
             for (int i = 0; i < count; i++)
             {
                 RawTouch8BYTE t = data.data.Touch[i];

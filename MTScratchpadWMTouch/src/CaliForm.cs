@@ -172,13 +172,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         {
             if (PctResoultion == DOMAINRESOLUTION)
             {
-                p.TX = (int)((double)p.TX / DOMAINRESOLUTION * (double)_CurrentMap[index].ScreenN.BoundWidth);
-                p.TY = (int)((double)p.TY / DOMAINRESOLUTION * (double)_CurrentMap[index].ScreenN.BoundHeight);
+                p.TX = (int)(p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
+                p.TY = (int)(p.TY / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundHeight);
             }
             else
             {
-                p.TX = (int)((double)p.TX / LOGIRESOLUTION32K * (double)_CurrentMap[index].ScreenN.BoundWidth);
-                p.TY = (int)((double)p.TY / LOGIRESOLUTION32K * (double)_CurrentMap[index].ScreenN.BoundHeight);
+                p.TX = (int)(p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
+                p.TY = (int)(p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
             }
             await handleTouchUp(p.TX, p.TY);
         }
@@ -329,8 +329,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 StringBuilder sb = new StringBuilder();
                 foreach (double e in h)
                 {
-                    System.Double ele = (double)e;
-                    sb.AppendFormat("{0}\t", ele);
+                    sb.AppendFormat("{0}\t", e);
                 }
                 log(string.Format("{0}\r\n", sb.ToString()));
                 //debug h matrix

@@ -368,7 +368,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             
             // SelectedIndex is already an int; 0 None, 1 Mode 1, 2 Mode 2 in the designer list
             // order.
-            this._thresholdmode = Int32.Parse(toolStripComboBoxThresholdMode.SelectedIndex.ToString());
+            this._thresholdmode = toolStripComboBoxThresholdMode.SelectedIndex;
 
             int rec=0;
             

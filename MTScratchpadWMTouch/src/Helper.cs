@@ -100,9 +100,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             double[] P = QuadMatrix(ScreenPts);
 
-            double[] result = MatrixMultiply(Q, P);
-
-            return result;
+            return MatrixMultiply(Q, P);
 
         }
 
@@ -163,18 +161,18 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             double a33 = m[0] * m[5] - m[1] * m[4];
 
             // Holds the reciprocal of the determinant; a degenerate quad gives infinity here.
-            double Det = 1 / (m[0] * a11 + m[4] * a12 + m[12] * a13);
+            double invDet = 1 / (m[0] * a11 + m[4] * a12 + m[12] * a13);
 
      
-            m[0] = a11 * Det;
-            m[1] = a12 * Det;
-            m[3] = a13 * Det;
-            m[4] = a21 * Det;
-            m[5] = a22 * Det;
-            m[7] = a23 * Det;
-            m[12] = a31 * Det;
-            m[13] = a32 * Det;
-            m[15] = a33 * Det;
+            m[0] = a11 * invDet;
+            m[1] = a12 * invDet;
+            m[3] = a13 * invDet;
+            m[4] = a21 * invDet;
+            m[5] = a22 * invDet;
+            m[7] = a23 * invDet;
+            m[12] = a31 * invDet;
+            m[13] = a32 * invDet;
+            m[15] = a33 * invDet;
 
          
         }

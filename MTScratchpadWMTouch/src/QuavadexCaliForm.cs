@@ -315,10 +315,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     // The tip mode is switched only when every screen's reset succeeded.
                     if (pctreset_bypassret == 0)
                     {
-                        DateTime t1 = DateTime.Now;
-                        string format = "yyyyMMdd-HHmmss";
-                        string str3 = " time at " + t1.ToString(format);
-
                         // disable PCT TIP
                         bool sis_tipoff_ret = this.sisSetTipOnOffMode(1);
                         _hidwin.tipoff();
@@ -386,7 +382,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 {
                     for (int i = 0; i < _CurrentDev.Count; i++)
                     {
-                        if ((_CurrentMap[CaliIndex].TouchPathString == _CurrentDev[i].TouchScreenpathstring ) && ((IntPtr)p.HHandle == _CurrentDev[i].DeviceHandle))
+                        if ((_CurrentMap[CaliIndex].TouchPathString == _CurrentDev[i].TouchScreenpathstring ) && (p.HHandle == _CurrentDev[i].DeviceHandle))
                         {
                             if (p.Flags == TOUCHEVENTF_DOWN)
                             {
@@ -558,9 +554,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         private void finishCalibration()
         {
-            DateTime t1 = DateTime.Now;
-            string format = "yyyyMMdd-HHmmss";
-            string str3 = " time at " + t1.ToString(format);
             // Detached so no touches arrive while the result dialog is up. It is attached again
             // before closing, and FormClosing detaches it once more.
             _hidwin.OnTouch -= _hidwin_OnTouch;
@@ -1231,7 +1224,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private void ProgressBarUpdate()
         {
             _LoadingCaliprogressBar.Refresh();
-            double ratio = (double)_LoadingCaliprogressBar.Value / (double)_LoadingCaliprogressBar.Maximum;
             // The text is drawn straight onto the bar after Refresh, so a later repaint erases it.
             _LoadingCaliprogressBar.CreateGraphics().DrawString("Initialize Parameters", new Font("Open Sans", 12, FontStyle.Regular), Brushes.Black, new PointF(_LoadingCaliprogressBar.Width / 3-10, _LoadingCaliprogressBar.Height / 2-7));
         }

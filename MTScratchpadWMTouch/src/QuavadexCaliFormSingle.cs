@@ -343,7 +343,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 					// Mode 1 goes out together with tipoff(). FormClosing undoes both with tipon()
 					// and mode 0.
-					bool actTouch = sisSetTipOnOffMode((byte)1);
+					bool actTouch = sisSetTipOnOffMode(1);
 					_hidwin.tipoff();
 					if (!actTouch)
 						this.Invoke(new MethodInvoker(() =>
@@ -389,7 +389,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 				{
 					for (int i = 0; i < _CurrentDev.Count; i++)
 					{
-						if ((_CurrentMap[CaliIndex].TouchPathString == _CurrentDev[i].TouchScreenpathstring) && ((IntPtr)p.HHandle == _CurrentDev[i].DeviceHandle))
+						if ((_CurrentMap[CaliIndex].TouchPathString == _CurrentDev[i].TouchScreenpathstring) && (p.HHandle == _CurrentDev[i].DeviceHandle))
 						{
 							if (p.Flags == TOUCHEVENTF_DOWN)
 							{
@@ -421,13 +421,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			// 4095 * 1920 ≈ 960. Any resolution other than 4095 is treated as 32767.
 			if (PctResoultion == DOMAINRESOLUTION)
 			{
-				p.TX = (int)((double)p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
-				p.TY = (int)((double)p.TY / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundHeight);
+				p.TX = (int)(p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
+				p.TY = (int)(p.TY / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundHeight);
 			}
 			else
 			{
-				p.TX = (int)((double)p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
-				p.TY = (int)((double)p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
+				p.TX = (int)(p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
+				p.TY = (int)(p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
 			}		
 
 			// Only while no capture is pending: after 100 move samples the latest point is taken
@@ -438,7 +438,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 				if (_calipos.Count >= 100)
 				{
-					await handleTouchUp((float)p.TX, (float)p.TY);
+					await handleTouchUp(p.TX, p.TY);
 					_calipos.Clear();
 				}
 			}					
@@ -448,17 +448,17 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 		{
 			if(PctResoultion == DOMAINRESOLUTION)
 			{
-				p.TX = (int)((double)p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
-				p.TY = (int)((double)p.TY / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundHeight);			
+				p.TX = (int)(p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
+				p.TY = (int)(p.TY / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundHeight);			
 			}
 			else
 			{
-				p.TX = (int)((double)p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
-				p.TY = (int)((double)p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
+				p.TX = (int)(p.TX / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundWidth);
+				p.TY = (int)(p.TY / LOGIRESOLUTION32K * _CurrentMap[index].ScreenN.BoundHeight);
 			}				
 			// Touch-up only re-arms capture for the next target and drops the samples of a touch
 			// held too briefly. It does not record a point.
-			handletouchupforNext((float)p.TX, (float)p.TY);
+			handletouchupforNext(p.TX, p.TY);
 		}
 
 		private void handletouchupforNext(float x, float y)
@@ -590,8 +590,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 		private void caliDone()
 		{
 			//1. transfer domain
-			double xRatio = PctResoultion / (double)(this.Width - 1);
-			double yRatio = PctResoultion / (double)(this.Height - 1);
+			double xRatio = PctResoultion / (this.Width - 1);
+			double yRatio = PctResoultion / (this.Height - 1);
 			_sisCaliPoints = domainTransfer(_caliPoints, xRatio, yRatio);
     
 			//2. computer the transfer matrix still in PCT domain
@@ -616,8 +616,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 				StringBuilder hMatrixStr = new StringBuilder();
 				foreach (var item in hMatrix)
 				{
-					double m = item;
-					hMatrixStr.AppendFormat("{0}\t", m);
+					hMatrixStr.AppendFormat("{0}\t", item);
 				}
 				
 				// Keys come from RegionMap plus key 0 for the whole area. A RegionMap value that
@@ -982,20 +981,20 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			byte[] SentBuffer = new byte[SENDBUFFERSIZE];
 			byte[] RecvBuffer = new byte[RECVBUFFERSIZE];
 
-			for (int i = 0; i < SENDBUFFERSIZE; i++) { SentBuffer[i] = (byte)0; }
-			for (int i = 0; i < RECVBUFFERSIZE; i++) { RecvBuffer[i] = (byte)0; }
+			for (int i = 0; i < SENDBUFFERSIZE; i++) { SentBuffer[i] = 0; }
+			for (int i = 0; i < RECVBUFFERSIZE; i++) { RecvBuffer[i] = 0; }
 
-			SentBuffer[0] = (byte)1;
-			SentBuffer[1] = (byte)1;
-			SentBuffer[2] = (byte)0;
-			SentBuffer[3] = (byte)0;
+			SentBuffer[0] = 1;
+			SentBuffer[1] = 1;
+			SentBuffer[2] = 0;
+			SentBuffer[3] = 0;
 			SentBuffer[4] = mode;
 
 			bool everyret = _CurrentDev.Count > 0;
 			for (int i = 0; i < _CurrentDev.Count; i++)
 			{
 				string vendorCMDpathstring = this._CurrentDev[i].VendorCMDpathstring;
-				ret = SIS_BypassCommand(SentBuffer, vendorCMDpathstring, RecvBuffer) == 0 ? true : false;
+				ret = SIS_BypassCommand(SentBuffer, vendorCMDpathstring, RecvBuffer) == 0;
 				everyret = everyret && ret;
 			}
 			return everyret;
@@ -1156,7 +1155,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			_hidwin.OnTouch -= new System.EventHandler<CoreSHID.TouchEventArgs>(_hidwin_OnTouch);
 
 			_hidwin.tipon();
-			bool ret = sisSetTipOnOffMode((byte)0);
+			bool ret = sisSetTipOnOffMode(0);
 
 			if (!ret)
 				this.Invoke(new MethodInvoker(() =>

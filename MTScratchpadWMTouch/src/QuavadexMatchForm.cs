@@ -683,8 +683,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
                 if (!reply)
                 {
-                    int retry_count = RETRYNUMBER;
-                    for (int k = 0; k < retry_count; k++)
+                    for (int k = 0; k < RETRYNUMBER; k++)
                     {
                         System.Diagnostics.Debug.WriteLine("Retry count = " + k.ToString());
 
@@ -693,9 +692,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
                         if (reply)
                         {
-                            // Setting k to retry_count ends the retry loop after the first
+                            // Setting k to RETRYNUMBER ends the retry loop after the first
                             // success.
-                            k = retry_count;
+                            k = RETRYNUMBER;
                         }
                     }
                 }
@@ -824,7 +823,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         {
 
             _LoadingprogressBar.Refresh();
-            float val = (float)_LoadingprogressBar.Value / (float)_LoadingprogressBar.Maximum;
             _LoadingprogressBar.CreateGraphics().DrawString(
              "Initialize Parameters", new Font("Open Sans", 12, FontStyle.Regular),
              Brushes.Black, new PointF(_LoadingprogressBar.Width / 3 - 10, _LoadingprogressBar.Height / 2 - 7));

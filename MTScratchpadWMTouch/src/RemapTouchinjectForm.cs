@@ -287,7 +287,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             _hidwin.tipon();
 
             // Mode 0 is sent to every device. The result is not checked.
-            bool systipon = sisSetTipOnOffMode(0x00);
+            sisSetTipOnOffMode(0x00);
         }
 
         private void notifyIcon1_DoubleClick(object sender, EventArgs e)
@@ -337,19 +337,19 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // clean buffers
             for (int i = 0; i < SENDBUFFERSIZE; ++i)
             {
-                bSentBuffer[i] = (Byte)0;
+                bSentBuffer[i] = 0;
             }
             for (int i = 0; i < RECVBUFFERSIZE; ++i)
             {
-                bReceivedBuffer[i] = (Byte)0;
+                bReceivedBuffer[i] = 0;
             }
 
             // Set touch mode by cmd
-            bSentBuffer[0] = (Byte)1;
-            bSentBuffer[1] = (Byte)1;       // command                
-            bSentBuffer[2] = (Byte)0x00;
-            bSentBuffer[3] = (Byte)0x00;
-            bSentBuffer[4] = (Byte)mode;
+            bSentBuffer[0] = 1;
+            bSentBuffer[1] = 1;       // command                
+            bSentBuffer[2] = 0x00;
+            bSentBuffer[3] = 0x00;
+            bSentBuffer[4] = mode;
 
             for (int i = 0; i < _CurrentDev.Count; i++)
             {
@@ -366,8 +366,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// </summary>
         public void RefreshTrayArea()
         {
-            string TrayWnd = "Shell_TrayWnd";
-            var tray = FindWindow(TrayWnd, null);
+            var tray = FindWindow("Shell_TrayWnd", null);
             var res = FindWindowEx(tray, IntPtr.Zero, "TrayNotifyWnd", null);
             var sys = FindWindowEx(res, IntPtr.Zero, "SysPager", null);
             var win = FindWindowEx(sys, IntPtr.Zero, "ToolbarWindow32", "Notification Area");

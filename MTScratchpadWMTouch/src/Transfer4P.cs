@@ -20,7 +20,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             if (this.DictRegions[0].CheckRelation(p) == PTRelation.Outside)// not in touch screen
                 return 0;
 
-            Dictionary<int, PTRelation> nzero_regions = new Dictionary<int, PTRelation>();
+            Dictionary<int, PTRelation> boundaryRegions = new Dictionary<int, PTRelation>();
 
             for (int i = 1; i < DictRegions.Count; i++)
             {
@@ -31,65 +31,58 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 }
                 else if (r != PTRelation.Outside)
                 {
-                    nzero_regions.Add(i, r);
+                    boundaryRegions.Add(i, r);
                 }
             }
 
-            int chosen_region = 0;
             // Four regions touch p, as at a shared corner. The one reporting OnBottomRight takes
             // the point, so each corner belongs to exactly one region.
-            if (nzero_regions.Count == 4)
+            if (boundaryRegions.Count == 4)
             {
-                foreach (var item in nzero_regions)
+                foreach (var item in boundaryRegions)
                 {
                     if (item.Value == PTRelation.OnBottomRight)
                     {
-                        chosen_region = item.Key;
-                        return chosen_region;
+                        return item.Key;
                     }
                 }
 
                 throw new Exception("should not be here..(regiondecider)");
             }
-            else if (nzero_regions.Count == 2)
+            else if (boundaryRegions.Count == 2)
             {
                 // On a shared edge, the region reporting OnLeft or OnButtom takes the point. If
                 // neither does, this throws.
-                foreach (var item in nzero_regions)
+                foreach (var item in boundaryRegions)
                 {
 
                     if (item.Value == PTRelation.OnLeft)
                     {
-                        chosen_region = item.Key;
-                        return chosen_region;
+                        return item.Key;
                     }
 
                     if (item.Value == PTRelation.OnButtom)
                     {
-                        chosen_region = item.Key;
-                        return chosen_region;
+                        return item.Key;
                     }
                 }
                 throw new Exception("should not be here..(regiondecider)");
             }
-            else if (nzero_regions.Count == 1)
+            else if (boundaryRegions.Count == 1)
             {
 
-                var enumenator = nzero_regions.GetEnumerator();
-                enumenator.MoveNext();
-                return enumenator.Current.Key;
+                var enumerator = boundaryRegions.GetEnumerator();
+                enumerator.MoveNext();
+                return enumerator.Current.Key;
 
             }
             return 0;
         }
         public override PointF Transform(PointF p)
         {
-            int regionselection = this.regionDecider(p);
-            double[] regionresult = HMatrixDict[regionselection];
+            double[] regionMatrix = HMatrixDict[this.regionDecider(p)];
 
-            PointF newpoints = trapezoidCorrection(p, regionresult);
-
-            return newpoints;
+            return trapezoidCorrection(p, regionMatrix);
         }
     }
 }

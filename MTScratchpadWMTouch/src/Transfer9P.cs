@@ -16,19 +16,19 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             int region = 0;
 
-            PointF[] _settingPoints = new PointF[9];
+            PointF[] touchPoints = new PointF[9];
 
             // CaliPoints is [column, row], so these are flattened column by column: index 4 is the
             // centre touch CaliPoints[1, 1], 1 the left-middle one and 3 the top-middle one.
-            _settingPoints[0] = CaliPoints[0, 0].TouchLoc;
-            _settingPoints[1] = CaliPoints[0, 1].TouchLoc;
-            _settingPoints[2] = CaliPoints[0, 2].TouchLoc;
-            _settingPoints[3] = CaliPoints[1, 0].TouchLoc;
-            _settingPoints[4] = CaliPoints[1, 1].TouchLoc;
-            _settingPoints[5] = CaliPoints[1, 2].TouchLoc;
-            _settingPoints[6] = CaliPoints[2, 0].TouchLoc;
-            _settingPoints[7] = CaliPoints[2, 1].TouchLoc;
-            _settingPoints[8] = CaliPoints[2, 2].TouchLoc;
+            touchPoints[0] = CaliPoints[0, 0].TouchLoc;
+            touchPoints[1] = CaliPoints[0, 1].TouchLoc;
+            touchPoints[2] = CaliPoints[0, 2].TouchLoc;
+            touchPoints[3] = CaliPoints[1, 0].TouchLoc;
+            touchPoints[4] = CaliPoints[1, 1].TouchLoc;
+            touchPoints[5] = CaliPoints[1, 2].TouchLoc;
+            touchPoints[6] = CaliPoints[2, 0].TouchLoc;
+            touchPoints[7] = CaliPoints[2, 1].TouchLoc;
+            touchPoints[8] = CaliPoints[2, 2].TouchLoc;
 
 
             float delta1;
@@ -36,13 +36,13 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             float delta3;
             float delta4;
 
-            delta1 = (_settingPoints[3].Y - _settingPoints[4].Y) * (p.X) + (_settingPoints[4].X - _settingPoints[3].X) * (p.Y) + (_settingPoints[3].X) * (_settingPoints[4].Y) - (_settingPoints[4].X) * (_settingPoints[3].Y);
-            delta2 = (_settingPoints[4].Y - _settingPoints[5].Y) * (p.X) + (_settingPoints[5].X - _settingPoints[4].X) * (p.Y) + (_settingPoints[4].X) * (_settingPoints[5].Y) - (_settingPoints[5].X) * (_settingPoints[4].Y);
-            delta3 = (_settingPoints[1].Y - _settingPoints[4].Y) * (p.X) + (_settingPoints[4].X - _settingPoints[1].X) * (p.Y) + (_settingPoints[1].X) * (_settingPoints[4].Y) - (_settingPoints[4].X) * (_settingPoints[1].Y);
-            delta4 = (_settingPoints[4].Y - _settingPoints[7].Y) * (p.X) + (_settingPoints[7].X - _settingPoints[4].X) * (p.Y) + (_settingPoints[4].X) * (_settingPoints[7].Y) - (_settingPoints[7].X) * (_settingPoints[4].Y);
+            delta1 = (touchPoints[3].Y - touchPoints[4].Y) * (p.X) + (touchPoints[4].X - touchPoints[3].X) * (p.Y) + (touchPoints[3].X) * (touchPoints[4].Y) - (touchPoints[4].X) * (touchPoints[3].Y);
+            delta2 = (touchPoints[4].Y - touchPoints[5].Y) * (p.X) + (touchPoints[5].X - touchPoints[4].X) * (p.Y) + (touchPoints[4].X) * (touchPoints[5].Y) - (touchPoints[5].X) * (touchPoints[4].Y);
+            delta3 = (touchPoints[1].Y - touchPoints[4].Y) * (p.X) + (touchPoints[4].X - touchPoints[1].X) * (p.Y) + (touchPoints[1].X) * (touchPoints[4].Y) - (touchPoints[4].X) * (touchPoints[1].Y);
+            delta4 = (touchPoints[4].Y - touchPoints[7].Y) * (p.X) + (touchPoints[7].X - touchPoints[4].X) * (p.Y) + (touchPoints[4].X) * (touchPoints[7].Y) - (touchPoints[7].X) * (touchPoints[4].Y);
 
             //x'=-x y'=-y
-            if (_settingPoints[1].X > _settingPoints[4].X)
+            if (touchPoints[1].X > touchPoints[4].X)
             {
                 delta3 = -delta3;
                 delta4 = -delta4;
@@ -50,7 +50,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             // This does the same for the lines through 3-4 and 4-5 when point 3 lies below the
             // centre.
-            if (_settingPoints[3].Y > _settingPoints[4].Y)
+            if (touchPoints[3].Y > touchPoints[4].Y)
             {
                 delta1 = -delta1;
                 delta2 = -delta2;
@@ -59,7 +59,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // A touch exactly on the centre makes every delta 0 and matches no quadrant, so it is
             // sent to region 1 explicitly. The == cases below also give each boundary line to
             // exactly one quadrant.
-            if (p == _settingPoints[4])
+            if (p == touchPoints[4])
                 region = 1;
             else if (delta1 > 0 && delta3 < 0 || delta1 == 0 && delta3 < 0)
                 region = 1;
@@ -84,7 +84,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             float distancex = 0;
             float distancey = 0;
-            float distancexsum = 0;
+            float distanceSum = 0;
 
             // All five corrections are computed and clamped for every touch, whatever the region.
             // Region 0 simply returns the HMatrixDict[0] result.
@@ -111,21 +111,21 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     // centre X 900, the far span is 1020.
                     distancex = distanceProvider(p.X, CaliPoints[1, 1].TouchLoc.X, CaliPoints[1, 1].TouchLoc.X);
                     distancey = distanceProvider(p.Y, CaliPoints[1, 1].TouchLoc.Y, CaliPoints[1, 1].TouchLoc.Y);
-                    distancexsum = distancex + distancey;
+                    distanceSum = distancex + distancey;
                     // With both distances 0, the blend below would divide by zero, so the point
                     // takes topright directly.
-                    if (distancexsum == 0)
+                    if (distanceSum == 0)
                     {
-                        correctedp.X = (float)topright.X;
-                        correctedp.Y = (float)topright.Y;
+                        correctedp.X = topright.X;
+                        correctedp.Y = topright.Y;
                     }
                     else
                     {
                         // The two distances weight two corrections against each other. For
                         // example, with dx=dy=0.5, center.X=100, topright.X=200 and
                         // bottomleft.X=0, this gives (150*0.5 + 100*0.5)/1 = 125.
-                        correctedp.X = (float)((center.X * (1 - distancex) + topright.X * distancex) * distancey + (bottomleft.X * (1 - distancey) + topright.X * distancey) * distancex) / (distancexsum);
-                        correctedp.Y = (float)((center.Y * (1 - distancex) + topright.Y * distancex) * distancey + (bottomleft.Y * (1 - distancey) + topright.Y * distancey) * distancex) / (distancexsum);
+                        correctedp.X = (float)((center.X * (1 - distancex) + topright.X * distancex) * distancey + (bottomleft.X * (1 - distancey) + topright.X * distancey) * distancex) / (distanceSum);
+                        correctedp.Y = (float)((center.Y * (1 - distancex) + topright.Y * distancex) * distancey + (bottomleft.Y * (1 - distancey) + topright.Y * distancey) * distancex) / (distanceSum);
 
                         // The result is pulled towards this case's anchor correction, more
                         // strongly as both distances grow. It snaps fully past 0.9, then uses 90%
@@ -133,8 +133,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         // 200*0.4 = 155.
                         if (distancex > 0.9 && distancey > 0.9)
                         {
-                            correctedp.X = (float)(topright.X);
-                            correctedp.Y = (float)(topright.Y);
+                            correctedp.X = topright.X;
+                            correctedp.Y = topright.Y;
                         }
                         else if (distancex > 0.8 && distancey > 0.8)
                         {
@@ -158,15 +158,15 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     // anchor and the vertical span measured to Height.
                     distancex = distanceProvider(p.X, CaliPoints[1, 1].TouchLoc.X, CaliPoints[1, 1].TouchLoc.X);
                     distancey = distanceProvider(p.Y, CaliPoints[1, 1].TouchLoc.Y, Math.Abs(Height - CaliPoints[1, 1].TouchLoc.Y));
-                    distancexsum = distancex + distancey;
+                    distanceSum = distancex + distancey;
 
-                    correctedp.X = (float)((bottomright.X * (1 - distancex) + bottomleft.X * distancex) * distancey + (topright.X * (1 - distancey) + bottomleft.X * distancey) * distancex) / (distancexsum);
-                    correctedp.Y = (float)((bottomright.Y * (1 - distancex) + bottomleft.Y * distancex) * distancey + (topright.Y * (1 - distancey) + bottomleft.Y * distancey) * distancex) / (distancexsum);
+                    correctedp.X = (float)((bottomright.X * (1 - distancex) + bottomleft.X * distancex) * distancey + (topright.X * (1 - distancey) + bottomleft.X * distancey) * distancex) / (distanceSum);
+                    correctedp.Y = (float)((bottomright.Y * (1 - distancex) + bottomleft.Y * distancex) * distancey + (topright.Y * (1 - distancey) + bottomleft.Y * distancey) * distancex) / (distanceSum);
 
                     if (distancex > 0.9 && distancey > 0.9)
                     {
-                        correctedp.X = (float)(bottomleft.X);
-                        correctedp.Y = (float)(bottomleft.Y);
+                        correctedp.X = bottomleft.X;
+                        correctedp.Y = bottomleft.Y;
                     }
                     else if (distancex > 0.8 && distancey > 0.8)
                     {
@@ -188,15 +188,15 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     // Both spans are measured to the far edges, and bottomright is the anchor.
                     distancex = distanceProvider(p.X, CaliPoints[1, 1].TouchLoc.X, Math.Abs(Width - CaliPoints[1, 1].TouchLoc.X));
                     distancey = distanceProvider(p.Y, CaliPoints[1, 1].TouchLoc.Y, Math.Abs(Height - CaliPoints[1, 1].TouchLoc.Y));
-                    distancexsum = distancex + distancey;
+                    distanceSum = distancex + distancey;
 
-                    correctedp.X = (float)((bottomleft.X * (1 - distancex) + bottomright.X * distancex) * distancey + (center.X * (1 - distancey) + bottomright.X * distancey) * distancex) / (distancexsum);
-                    correctedp.Y = (float)((bottomleft.Y * (1 - distancex) + bottomright.Y * distancex) * distancey + (center.Y * (1 - distancey) + bottomright.Y * distancey) * distancex) / (distancexsum);
+                    correctedp.X = (float)((bottomleft.X * (1 - distancex) + bottomright.X * distancex) * distancey + (center.X * (1 - distancey) + bottomright.X * distancey) * distancex) / (distanceSum);
+                    correctedp.Y = (float)((bottomleft.Y * (1 - distancex) + bottomright.Y * distancex) * distancey + (center.Y * (1 - distancey) + bottomright.Y * distancey) * distancex) / (distanceSum);
 
                     if (distancex > 0.9 && distancey > 0.9)
                     {
-                        correctedp.X = (float)(bottomright.X);
-                        correctedp.Y = (float)(bottomright.Y);
+                        correctedp.X = bottomright.X;
+                        correctedp.Y = bottomright.Y;
                     }
                     else if (distancex > 0.8 && distancey > 0.8)
                     {
@@ -219,14 +219,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     // is the anchor.
                     distancex = distanceProvider(p.X, CaliPoints[1, 1].TouchLoc.X, Math.Abs(Width - CaliPoints[1, 1].TouchLoc.X));
                     distancey = distanceProvider(p.Y, CaliPoints[1, 1].TouchLoc.Y, CaliPoints[1, 1].TouchLoc.Y);
-                    distancexsum = distancex + distancey;
-                    correctedp.X = (float)((topright.X * (1 - distancex) + center.X * distancex) * distancey + (bottomright.X * (1 - distancey) + center.X * distancey) * distancex) / (distancexsum);
-                    correctedp.Y = (float)((topright.Y * (1 - distancex) + center.Y * distancex) * distancey + (bottomright.Y * (1 - distancey) + center.Y * distancey) * distancex) / (distancexsum);
+                    distanceSum = distancex + distancey;
+                    correctedp.X = (float)((topright.X * (1 - distancex) + center.X * distancex) * distancey + (bottomright.X * (1 - distancey) + center.X * distancey) * distancex) / (distanceSum);
+                    correctedp.Y = (float)((topright.Y * (1 - distancex) + center.Y * distancex) * distancey + (bottomright.Y * (1 - distancey) + center.Y * distancey) * distancex) / (distanceSum);
 
                     if (distancex > 0.9 && distancey > 0.9)
                     {
-                        correctedp.X = (float)(center.X);
-                        correctedp.Y = (float)(center.Y);
+                        correctedp.X = center.X;
+                        correctedp.Y = center.Y;
                     }
                     else if (distancex > 0.8 && distancey > 0.8)
                     {

@@ -38,13 +38,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 
 
-            double x1 = x / w;
-            double y1 = y / w;
-
-            PointF result = new PointF((float)x1, (float)y1);
-
-
-            return result;
+            return new PointF((float)(x / w), (float)(y / w));
         }
 
         
@@ -84,12 +78,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// </summary>
         protected virtual Single distanceProvider(Single p, Single refp, Single total)
         {
-            Single a = 1;
-
-            a = Math.Abs(p - refp) / total;
-
-
-            return a;
+            return Math.Abs(p - refp) / total;
         }
 
 

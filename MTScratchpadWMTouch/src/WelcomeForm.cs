@@ -348,7 +348,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             for (int pctloop = 0; pctloop < this._finddevice.pctdevlist.Count; pctloop++) 
             {
                 String VendorCMDpath = this._finddevice.pctdevlist[pctloop].VendorCMDpathstring;
-                ret = SIS_BypassCommand(sentBuffer, VendorCMDpath, receivedBuffer) == 0 ? true : false;
+                ret = SIS_BypassCommand(sentBuffer, VendorCMDpath, receivedBuffer) == 0;
             }
             return ret;
         }
@@ -368,7 +368,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 return;
             string VendorCMDpath = this._finddevice.pctdevlist[0].VendorCMDpathstring;
             Byte[] buffer = new Byte[RECVBUFFERSIZE];
-            var result = SIS_BypassCommand(cmd, VendorCMDpath, buffer) == 0 ? true : false;
+            var result = SIS_BypassCommand(cmd, VendorCMDpath, buffer) == 0;
             if (result)
                 _fwAutoDetectVersion = buffer[0].ToString();
         }
@@ -386,14 +386,12 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// <returns></returns>
         int chkMapping()
         {
-            int res = 0;
             int MapNum = _CurrentMap.Count;
             int displaynum = _findscreen.displaylist.Count;
             int touchnum = _finddevice.pctdevlist.Count;
             if (MapNum <= 0)
             {
-                res = 1; //no map
-                return res;
+                return 1; //no map
             }
             // An empty map was already handled above and returned 1, so this only sees one or more
             // entries.
@@ -402,8 +400,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 || (touchnum > 4) || (displaynum > 4)             //  Number of device  >4
                 )
             {
-                res = 2; //Number Not equal
-                return res;
+                return 2; //Number Not equal
             }
 
             //=============================
@@ -413,8 +410,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 var touchpath = _CurrentMap[i].TouchPathString;
                 if ((Display == null) || (touchpath == null))
                 {
-                    res = 3;// Null Device or touch 
-                    return res;
+                    return 3;// Null Device or touch 
                 }
 
                 //==== find Display
@@ -429,8 +425,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 }
                 if (findcount <= 0)
                 {
-                    res = 4;// could Not find Display
-                    return res;
+                    return 4;// could Not find Display
                 }
 
 
@@ -447,12 +442,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 // to one display.
                 if (findcount != 1)//touch 1 mapping to 1 display
                 {
-                    res = 5;// could Not find touch
-                    return res;
+                    return 5;// could Not find touch
                 }
             }
-            res = 0;
-            return res;
+            return 0;
         }
 
 
@@ -674,7 +667,6 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // This writes to the log, so _setting must already be loaded before this method is
             // called.
             log(string.Format("FW ID = {0}\r\n", idstring));
-            string pctid = idstring;
             // The defaults are set first, so every early return leaves resolution at 4095 and the
             // index at -1.
             resolution = DOMAINRESOLUTION;
@@ -682,49 +674,48 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             if (string.IsNullOrEmpty(idstring))
                 return ErrCode.File_NF;
-            if (pctid.Contains(FWIDNOFOUND))
+            if (idstring.Contains(FWIDNOFOUND))
                 return ErrCode.Pct_NF;
-            if (pctid.Contains(FWIDHEADER) == false)
+            if (idstring.Contains(FWIDHEADER) == false)
                 return ErrCode.FwID_NF;
             // Only a reply of exactly 54 characters is parsed. The checks run in this order, so an
             // empty reply reports File_NF before any other code.
-            if (pctid.Length != 54)
+            if (idstring.Length != 54)
                 return ErrCode.IdStr_Err;
 
             // The ID is taken from after the first '='. With no '=', IndexOf gives -1 and the
             // whole string is used.
-            string pct_id_string = pctid.Substring(pctid.IndexOf("=") + 1, pctid.Length - pctid.IndexOf("=") - 1);
+            string pct_id_string = idstring.Substring(idstring.IndexOf("=") + 1, idstring.Length - idstring.IndexOf("=") - 1);
             // The controller reply must split into exactly 12 space-separated tokens. Tokens 8 and
             // 9 form the task ID, token 10 is the firmware ID and token 11 is the firmware number.
             string[] ids = pct_id_string.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (ids.Length != 12)
                 return ErrCode.IdStr_Err;
-            string[] vendorSplit = pct_id_string.Split(new char[] { ' ' });
-            // The {0:X} specifier has no effect on a string argument, so each token's text is
-            // copied as it is. For example, tokens "17" and "51" give the task ID "1751".
-            string pctTaskid = string.Format("{0:X}{1:X}",ids[8],ids[9]);
-            string pctFWid = string.Format("{0:X}",ids[10]);
-            string pctFWno = string.Format("{0:X}", ids[11]);
+            // Each token's text is copied as it is. For example, tokens "17" and "51" give the task
+            // ID "1751".
+            string pctTaskid = ids[8] + ids[9];
+            string pctFWid = ids[10];
+            string pctFWno = ids[11];
             // The first character of the firmware ID must contain "1". If it does not, Fsubid_Err
             // is returned, but only after the help fields below have been filled.
-            string vendorfwstype_name = pctFWid.Substring(0, 1);
-            string vendorfwset_id="";
+            string fwSubId = pctFWid.Substring(0, 1);
+            string fwName="";
             foreach (FwIdName item in _listFwIdName)
             {
                 if (item.ID == pctTaskid)
                 {
-                    vendorfwset_id = item.Name;
+                    fwName = item.Name;
                 }
             }
 
             // These fields are set before the type checks, so the help box shows the ID even when
             // a later check fails.
-            _fwName = vendorfwset_id;
+            _fwName = fwName;
             _taskID = pctTaskid;
             _fwID = pctFWid;
             _fwNo = pctFWno;
 
-            if (vendorfwstype_name.Contains("1") == false)
+            if (fwSubId.Contains("1") == false)
                     return ErrCode.Fsubid_Err;
 
             // The second character of the firmware ID picks the coordinate range. Any uppercase
@@ -732,7 +723,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // anything else is a resolution error.
             string resolution_flag = pctFWid.Substring(1, 1);
             byte[] ascii = Encoding.ASCII.GetBytes(resolution_flag);
-            int iascii = (int)ascii[0];
+            int iascii = ascii[0];
 
             if ((iascii > 64) && (iascii < 91))
             { resolution = DOMAINRESOLUTION_8K; }
