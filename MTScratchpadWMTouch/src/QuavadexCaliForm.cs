@@ -140,7 +140,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             this.Controls.Add(_movingtouchIcon);
             _movingtouchIcon.Visible = false;
             _touchFullIcons = new List<PictureBox>();
-            _tagPlayer = new SoundPlayer(pctdemo.Resources.tap);
+            _tapPlayer = new SoundPlayer(pctdemo.Resources.tap);
             _caliPlayer = new SoundPlayer(pctdemo.Resources.calibrating1);
             _successPlayer = new SoundPlayer(pctdemo.Resources.Success);
             timer1.Interval = 2000;
@@ -299,8 +299,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                             MethodInvoker d = () =>
                             {
                                 string m = "Unable to initialize calibration. #Reset Quavadex Wall by holding power button for 15 seconds &until LED flashes RED/GREEN/BLUE, and then release.";
-                                QuavadexPerformMatchingDialogForm _pO = new QuavadexPerformMatchingDialogForm(m);
-                                _pO.ShowDialog();
+                                QuavadexPerformMatchingDialogForm performdialog = new QuavadexPerformMatchingDialogForm(m);
+                                performdialog.ShowDialog();
                                 this.Close();
                             };
 
@@ -324,8 +324,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                             MethodInvoker p = () =>
                             {
                                 string m = "Unable to activate touch to perform calibration. #Reset Quavadex Wall by holding power button for 15 seconds &until LED flashes RED/GREEN/BLUE, and then release.";
-                                QuavadexPerformMatchingDialogForm _pO = new QuavadexPerformMatchingDialogForm(m);
-                                _pO.ShowDialog();
+                                QuavadexPerformMatchingDialogForm performdialog = new QuavadexPerformMatchingDialogForm(m);
+                                performdialog.ShowDialog();
                                 this.Close();
                             };
 
@@ -413,7 +413,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // Raw controller coordinates are converted to screen pixels. On the 4095 range, a raw
             // X of 2048 on a 1920-wide screen gives 2048/4095*1920 ≈ 960. Any other resolution
             // value is treated as the 32767 range.
-            if (PctResoultion == 4095)
+            if (PctResoultion == DOMAINRESOLUTION)
             {
                 p.TX = (int)(p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
 
@@ -432,7 +432,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 // sample. The buffer is then cleared for the next target.
                 if (_calipos.Count >= 100)
                 {
-                    await handleTouchUp(p.TX, p.TY);
+                    await recordHeldTarget(p.TX, p.TY);
                     _calipos.Clear();
                 }
             }
@@ -440,7 +440,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         private void CaliForm_Touchup(CoreSHID.TouchPointDataFormat8byte p, int index)
         {
-            if (PctResoultion == 4095)
+            if (PctResoultion == DOMAINRESOLUTION)
             {
                 p.TX = (int)(p.TX / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundWidth);
                 p.TY = (int)(p.TY / DOMAINRESOLUTION * _CurrentMap[index].ScreenN.BoundHeight);
@@ -456,14 +456,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         }
 
-        private void handletouchupforNext(float x, float y)  // App for PCT calibration
+        private void handletouchupforNext(float x, float y)
         {
             CalibrateState = 0;
             _calipos.Clear();
 
         }
 
-        private async Task handleTouchUp(float x, float y)  //Calitarget
+        private async Task recordHeldTarget(float x, float y)
         {
 
             // CalibrateState stays 1 from an accepted target until the next touch-up, or the next
@@ -518,7 +518,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             {
                 if (speakertoggle == true)
                 {
-                    _tagPlayer.Play();
+                    _tapPlayer.Play();
                 }
                 _activeId++;
                 poscnt = 0;
@@ -608,26 +608,26 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             foreach (var entry in _regionPoints)
             {
                 int ptCnt = entry.Value.Length;
-                PointF[] srcL = new PointF[ptCnt];
-                PointF[] dsrL = new PointF[ptCnt];
+                PointF[] pFromArr = new PointF[ptCnt];
+                PointF[] pToArr = new PointF[ptCnt];
 
                 for (int i = 0; i < entry.Value.Length; i++)
                 {
-                    srcL[i] = _sisCaliPoints[entry.Value[i].X, entry.Value[i].Y].ScreenLoc;
-                    dsrL[i] = _sisCaliPoints[entry.Value[i].X, entry.Value[i].Y].TouchLoc;
+                    pFromArr[i] = _sisCaliPoints[entry.Value[i].X, entry.Value[i].Y].ScreenLoc;
+                    pToArr[i] = _sisCaliPoints[entry.Value[i].X, entry.Value[i].Y].TouchLoc;
                 }
 
-                // H is read later as a 16-element array, indexed like a 4x4 matrix.
+                // hMatrix is read later as a 16-element array, indexed like a 4x4 matrix.
                 // sisSetCoordParam copies elements 0 to 15 from it.
-                double[] H = Helper.FindTMatrix(srcL, dsrL);
+                double[] hMatrix = Helper.FindTMatrix(pFromArr, pToArr);
 
                 StringBuilder sb = new StringBuilder();
-                foreach (double d in H)
+                foreach (double d in hMatrix)
                 {
                     sb.AppendFormat("{0}\t", d);
                 }
 
-                _hMatrixDict.Add(entry.Key, H);
+                _hMatrixDict.Add(entry.Key, hMatrix);
             }
 
             // Writing to the controller happens only when AutoWriteMcu is set. Otherwise the
@@ -881,19 +881,19 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 }
             }
 
-            bool rett = SIS_setCoordinateValue(coordCarrier) == 0;
+            bool ret = SIS_setCoordinateValue(coordCarrier) == 0;
             Marshal.FreeHGlobal(t_ptr);
 
-            return rett;
+            return ret;
         }
         private bool sisSetCoordParam(int index)
         {
-            double a, b, d, c, e, f, g, h, i;
+            double Ax, Bx, Dx, Ay, By, Dy, R1, R2, s;
             // Count minus one leaves out region 0. Regions must therefore be keyed 1..cnt with no
             // gaps: with keys 0..8, cnt is 8 and keys 1..8 are read.
             int cnt = _hMatrixDict.Count() - 1;
 
-            CaliParameter[] _param = new CaliParameter[cnt];
+            CaliParameter[] param = new CaliParameter[cnt];
 
             double[] v = new double[16];
             for (int k = 0; k < cnt; k++)
@@ -913,43 +913,40 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 // v[15] is the homogeneous scale. When it is non-zero, every coefficient is
                 // divided by it so the scale becomes 1. When it is zero, the raw values are sent
                 // as they are.
-                i = v[15];
-                if (i != 0)
+                s = v[15];
+                if (s != 0)
                 {
-                    a = v[0] / i;
-                    b = v[4] / i;
-                    // KEYFRAMENUMBER is 12, so this reads matrix element 12, the X offset. It is
-                    // the same index as v[12]. Changing the animation constant would change this
-                    // element.
-                    d = v[KEYFRAMENUMBER] / i;
-                    c = v[1] / i;
-                    e = v[5] / i;
-                    g = v[13] / i;
-                    f = v[3] / i;
-                    h = v[7] / i;
+                    Ax = v[0] / s;
+                    Bx = v[4] / s;
+                    Dx = v[12] / s;
+                    Ay = v[1] / s;
+                    By = v[5] / s;
+                    Dy = v[13] / s;
+                    R1 = v[3] / s;
+                    R2 = v[7] / s;
                 }
                 else
                 {
-                    a = v[0];
-                    b = v[4];
-                    d = v[KEYFRAMENUMBER];
-                    c = v[1];
-                    e = v[5];
-                    g = v[13];
-                    f = v[3];
-                    h = v[7];
+                    Ax = v[0];
+                    Bx = v[4];
+                    Dx = v[12];
+                    Ay = v[1];
+                    By = v[5];
+                    Dy = v[13];
+                    R1 = v[3];
+                    R2 = v[7];
                 }
-                _param[k].Ax = a;
-                _param[k].Bx = b;
-                _param[k].Dx = d;
-                _param[k].Ay = c;
-                _param[k].By = e;
-                _param[k].Dy = g;
+                param[k].Ax = Ax;
+                param[k].Bx = Bx;
+                param[k].Dx = Dx;
+                param[k].Ay = Ay;
+                param[k].By = By;
+                param[k].Dy = Dy;
                 // The type sent with each region comes from the configured IAreaNumberGetter. It
                 // receives the region number, 1-based, and the region count.
-                _param[k].type = _anGetter.GetNumber(k + 1, cnt);
-                _param[k].R1 = f;
-                _param[k].R2 = h;
+                param[k].type = _anGetter.GetNumber(k + 1, cnt);
+                param[k].R1 = R1;
+                param[k].R2 = R2;
             }
 
             CaliparameterContainer container = new CaliparameterContainer();
@@ -965,7 +962,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             for (int i0 = 0; i0 < cnt; i0++)
             {
-                byte[] buffer = this.StructureToByteArray(_param[i0]);
+                byte[] buffer = this.StructureToByteArray(param[i0]);
                 Array.Copy(buffer, 0, arr, i0 * size, size);
             }
 
@@ -1088,15 +1085,15 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             // 0.05, 0.45, 0.45 and a width of 1920, the X values are 96, 960 and 1824. The ratio
             // arrays need at least ColPointCnt and RowPointCnt entries.
             var cali = new CaliPoint[set.ColPointCnt, set.RowPointCnt];
-            var dy = 0f;
+            var x = 0f;
             for (int col = 0; col < set.ColPointCnt; col++)
             {
-                dy += set.ColSpacingRatio[col] * Width;
-                var dx = 0f;
+                x += set.ColSpacingRatio[col] * Width;
+                var y = 0f;
                 for (int row = 0; row < set.RowPointCnt; row++)
                 {
-                    dx += set.RowSpacingRatio[row] * Height;
-                    var p = new CaliPoint { ScreenLoc = new PointF(dy, dx) };
+                    y += set.RowSpacingRatio[row] * Height;
+                    var p = new CaliPoint { ScreenLoc = new PointF(x, y) };
                     cali[col, row] = p;
                 }
             }
@@ -1187,7 +1184,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             _activeTouchIcon = null;
             _movingtouchIcon = null;
             _touchFullIcons = null;
-            _tagPlayer = null;
+            _tapPlayer = null;
             _caliPlayer = null;
             _successPlayer = null;
             _caliIcons = null;
@@ -1198,7 +1195,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         private List<Point> _calipos;
         private List<PictureBox> _touchFullIcons;
         private List<PictureBox> _caliIcons;
-        private SoundPlayer _tagPlayer;
+        private SoundPlayer _tapPlayer;
         private SoundPlayer _caliPlayer;
         private SoundPlayer _successPlayer;
         private int TotalScreenNumber;

@@ -61,7 +61,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 		List<PictureBox> _touchFullIcons;
 		private List<PictureBox> _caliIcons;
 		private bool speakertoggle = true;
-		SoundPlayer _tagPlayer = null;
+		SoundPlayer _tapPlayer = null;
 		SoundPlayer _caliPlayer = null;
 		SoundPlayer _successPlayer = null;
 
@@ -183,7 +183,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 			_touchFullIcons = new List<PictureBox>();
 
-			_tagPlayer = new SoundPlayer(pctdemo.Resources.tap);
+			_tapPlayer = new SoundPlayer(pctdemo.Resources.tap);
 			_caliPlayer = new SoundPlayer(pctdemo.Resources.calibrating1);
 			_successPlayer = new SoundPlayer(pctdemo.Resources.Success);
 
@@ -199,15 +199,15 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			_caliIcons = new List<PictureBox>();
 			for (int i = 0; i < 9; i++)
 			{
-				PictureBox cIcons = new PictureBox();
-				cIcons.Size = new Size(100, 100);
-				cIcons.Image = pctdemo.Resources.Calibrating;
-				cIcons.SizeMode = PictureBoxSizeMode.StretchImage;
-				cIcons.Location = _pos[i];
-				cIcons.BackColor = Color.Transparent;
-				cIcons.Visible = false;
-				this.Controls.Add(cIcons);
-				_caliIcons.Add(cIcons);
+				PictureBox caliIcon = new PictureBox();
+				caliIcon.Size = new Size(100, 100);
+				caliIcon.Image = pctdemo.Resources.Calibrating;
+				caliIcon.SizeMode = PictureBoxSizeMode.StretchImage;
+				caliIcon.Location = _pos[i];
+				caliIcon.BackColor = Color.Transparent;
+				caliIcon.Visible = false;
+				this.Controls.Add(caliIcon);
+				_caliIcons.Add(caliIcon);
 			}
 			initialPCT();
 	
@@ -238,9 +238,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 		/// </summary>
 		private void timer2_Tick(Object sender, EventArgs e)
 		{			
-			Point pos1 = new Point(0, 0);
-			Point pos2 = new Point(0, 0);
-			pos2 = _pos[_activeId - 1];
+			Point newpos = new Point(0, 0);
+			Point prepos = new Point(0, 0);
+			prepos = _pos[_activeId - 1];
 
 			_movingtouchIcon.Visible = true;
 			if (_activeId <= 8)
@@ -266,14 +266,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 				{
 					poscnt++;
 
-					pos1.X = pos2.X + ((_pos[_activeId].X - _pos[_activeId - 1].X) * poscnt / KEYFRAMENUMBER);
-					pos1.Y = pos2.Y + ((_pos[_activeId].Y - _pos[_activeId - 1].Y) * poscnt / KEYFRAMENUMBER);
+					newpos.X = prepos.X + ((_pos[_activeId].X - _pos[_activeId - 1].X) * poscnt / KEYFRAMENUMBER);
+					newpos.Y = prepos.Y + ((_pos[_activeId].Y - _pos[_activeId - 1].Y) * poscnt / KEYFRAMENUMBER);
 				
 					if (_activeId == 2 || _activeId == 5)
 					{
 						if (poscnt != 10)
 						{
-							_movingtouchIcon.Location = pos1;
+							_movingtouchIcon.Location = newpos;
 						}
 						else
 						{
@@ -287,7 +287,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 					{
 						if (poscnt != KEYFRAMENUMBER)
 						{
-							_movingtouchIcon.Location = pos1;
+							_movingtouchIcon.Location = newpos;
 						}
 						else
 						{
@@ -336,8 +336,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 							this.Invoke(new MethodInvoker(() =>
 							{
 								string MessageBoxText = "Unable to initialize calibration. #Reset Quavadex Wall by holding power button for 15 seconds &until LED flashes RED/GREEN/BLUE, and then release.";
-								QuavadexPerformMatchingDialogForm uir = new QuavadexPerformMatchingDialogForm(MessageBoxText);
-								uir.ShowDialog();
+								QuavadexPerformMatchingDialogForm performdialog = new QuavadexPerformMatchingDialogForm(MessageBoxText);
+								performdialog.ShowDialog();
 							}));
 					}
 
@@ -349,8 +349,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 						this.Invoke(new MethodInvoker(() =>
 						{
 							string MessageBoxText = "Unable to activate touch to perform calibration. #Reset Quavadex Wall by holding power button for 15 seconds &until LED flashes RED/GREEN/BLUE, and then release.";
-							QuavadexPerformMatchingDialogForm uir = new QuavadexPerformMatchingDialogForm(MessageBoxText);
-							uir.ShowDialog();
+							QuavadexPerformMatchingDialogForm performdialog = new QuavadexPerformMatchingDialogForm(MessageBoxText);
+							performdialog.ShowDialog();
 						}));
 
 					this.Invoke(new MethodInvoker(() =>
@@ -438,7 +438,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
 				if (_calipos.Count >= 100)
 				{
-					await handleTouchUp(p.TX, p.TY);
+					await recordHeldTarget(p.TX, p.TY);
 					_calipos.Clear();
 				}
 			}					
@@ -472,7 +472,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 		/// CalibrateState 1 blocks further captures until touch-up, or the next screen's start, sets
 		/// it back to 0. This gives one capture per touch.
 		/// </summary>
-		private async Task handleTouchUp(float x, float y)
+		private async Task recordHeldTarget(float x, float y)
 		{
 			if (!_isCaliDone && CalibrateState != 1)
 			{
@@ -500,7 +500,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 					{
 						if (speakertoggle == true)
 						{
-							_tagPlayer.Play();
+							_tapPlayer.Play();
 						}
 
 						_activeId++;
@@ -678,11 +678,11 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			{
 				for (int col = 0; col < setting.RegionMap[row].Length; col++)
 				{
-					Point lexUp = new Point(col, row);
-					Point lexDown = new Point(col, row + 1);
-					Point rexDown = new Point(col + 1, row + 1);
-					Point rexUp = new Point(col + 1, row);
-					map.Add(setting.RegionMap[row][col], new Point[4] { lexUp, lexDown, rexDown, rexUp });
+					Point leftUp = new Point(col, row);
+					Point leftDown = new Point(col, row + 1);
+					Point rightDown = new Point(col + 1, row + 1);
+					Point rightUp = new Point(col + 1, row);
+					map.Add(setting.RegionMap[row][col], new Point[4] { leftUp, leftDown, rightDown, rightUp });
 				}
 			}
 
@@ -1092,14 +1092,14 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 			this._caliIcons = new List<PictureBox>();
 			for (int i = 0; i < 9; i++)
 			{
-				PictureBox cIcons = new PictureBox();
-				cIcons.Size = new Size(100, 100);
-				cIcons.Image = pctdemo.Resources.Calibrating;
-				cIcons.SizeMode = PictureBoxSizeMode.StretchImage;
-				cIcons.Location = _pos[i];
-				cIcons.BackColor = Color.Transparent;
-				cIcons.Visible = false;
-				this._caliIcons.Add(cIcons);
+				PictureBox caliIcon = new PictureBox();
+				caliIcon.Size = new Size(100, 100);
+				caliIcon.Image = pctdemo.Resources.Calibrating;
+				caliIcon.SizeMode = PictureBoxSizeMode.StretchImage;
+				caliIcon.Location = _pos[i];
+				caliIcon.BackColor = Color.Transparent;
+				caliIcon.Visible = false;
+				this._caliIcons.Add(caliIcon);
 				this.Controls.Add(this._caliIcons[i]);
 				this._caliIcons[i].Visible = false;
 			}
@@ -1161,8 +1161,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 				this.Invoke(new MethodInvoker(() =>
 				{
 					string MessageBoxText = "Unable to activate touch following calibration. #Reset Quavadex Wall by holding power button for 15 seconds &until LED flashes RED/GREEN/BLUE, and then release.";
-					QuavadexPerformMatchingDialogForm uir = new QuavadexPerformMatchingDialogForm(MessageBoxText);
-					uir.ShowDialog();				
+					QuavadexPerformMatchingDialogForm performdialog = new QuavadexPerformMatchingDialogForm(MessageBoxText);
+					performdialog.ShowDialog();				
 				}));
 		}
 

@@ -46,7 +46,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         Point _PointPos;
         Point _DotPos;
 
-        private SoundPlayer _tagPlayer;
+        private SoundPlayer _tapPlayer;
         private SoundPlayer _matchPlayer;
         private SoundPlayer _successPlayer;
         private static MethodInvoker bw;
@@ -146,7 +146,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             timer1.Interval = 500;
             timer1.Enabled = false;
             timer1.Stop();
-            _tagPlayer = new SoundPlayer(Resources.tap);
+            _tapPlayer = new SoundPlayer(Resources.tap);
             _matchPlayer = new SoundPlayer(Resources.calibrating1);
             _successPlayer = new SoundPlayer(Resources.Success);
         }
@@ -223,7 +223,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 if (mode == 0)
                 {
                     _MatchedDotIcon.Visible = true;
-                    _tagPlayer.Play();
+                    _tapPlayer.Play();
                 }
 
             }
@@ -234,7 +234,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 if (mode == 0)
                 {
                     _MatchedDotIcon.Visible = true;
-                    _tagPlayer.Play();
+                    _tapPlayer.Play();
                 }
                 else
                 {
@@ -249,7 +249,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 if (mode == 0)
                 {
                     _MatchedDotIcon.Visible = true;
-                    _tagPlayer.Play();
+                    _tapPlayer.Play();
                 }
                 else
                 {
@@ -264,7 +264,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 if (mode == 0)
                 {
                     _MatchedDotIcon.Visible = true;
-                    _tagPlayer.Play();
+                    _tapPlayer.Play();
                 }
                 else
                 {
@@ -406,7 +406,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         MatchIndex = 1;
                         Invoke((MethodInvoker)(delegate ()
                         {
-                            _tagPlayer.Play();
+                            _tapPlayer.Play();
                             Showstartmessage(MatchIndex);
                         }));
                     }
@@ -782,7 +782,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             _MatchingPointIcon = null;
             _MatchedDotIcon = null;
 
-            _tagPlayer = null;
+            _tapPlayer = null;
             _matchPlayer = null;
             _successPlayer = null;
         }
@@ -804,7 +804,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 _MatchingPointIcon = null;
                 _MatchedDotIcon = null;
 
-                _tagPlayer = null;
+                _tapPlayer = null;
                 _matchPlayer = null;
                 _successPlayer = null;
                 Close();
