@@ -621,9 +621,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             CaliParameter[] caliParams = new CaliParameter[mapLength];
             // Each matrix is read as 16 values, so FindTMatrix must return at least 16.
             double[] h = new double[16];
-            for (int num = 0; num < mapLength; num++)
+            for (int k = 0; k < mapLength; k++)
             {
-                double[] hm = _hMatrixDict[num + 1];
+                double[] hm = _hMatrixDict[k + 1];
                 if (hm == null)
                 {
                     throw new Exception("block index not found!!! Should check setting file.");
@@ -645,17 +645,17 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
                 // Every term is divided by h[15] to normalise the matrix. When h[15] is 0, the raw
                 // terms are sent instead so that no division by zero happens.
-                double H19 = h[15];
-                if (H19 != 0)
+                double s = h[15];
+                if (s != 0)
                 {
-                    Ax = h[0] / H19;
-                    Bx = h[4] / H19;
-                    Dx = h[12] / H19;
-                    Ay = h[1] / H19;
-                    By = h[5] / H19;
-                    Dy = h[13] / H19;
-                    R1 = h[3] / H19;
-                    R2 = h[7] / H19;
+                    Ax = h[0] / s;
+                    Bx = h[4] / s;
+                    Dx = h[12] / s;
+                    Ay = h[1] / s;
+                    By = h[5] / s;
+                    Dy = h[13] / s;
+                    R1 = h[3] / s;
+                    R2 = h[7] / s;
                 }
                 else
                 {
@@ -669,18 +669,18 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                     R2 = h[7];
                 }
 
-                caliParams[num].Ax = Ax;
-                caliParams[num].Bx = Bx;
-                caliParams[num].Dx = Dx;
+                caliParams[k].Ax = Ax;
+                caliParams[k].Bx = Bx;
+                caliParams[k].Dx = Dx;
 
-                caliParams[num].Ay = Ay;
-                caliParams[num].By = By;
-                caliParams[num].Dy = Dy;
+                caliParams[k].Ay = Ay;
+                caliParams[k].By = By;
+                caliParams[k].Dy = Dy;
                 // The type number for each region comes from the configured area-number class. It
                 // is given the region number and the region count.
-                caliParams[num].type = _anGetter.GetNumber(num + 1, mapLength);
-                caliParams[num].R1 = R1;
-                caliParams[num].R2 = R2;
+                caliParams[k].type = _anGetter.GetNumber(k + 1, mapLength);
+                caliParams[k].R1 = R1;
+                caliParams[k].R2 = R2;
             }
 
             log("\r\n");
@@ -757,8 +757,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             for (int iDev = 0; iDev < _CurrentDev.Count; iDev++)
             {
 
-                string _devpathstring = _CurrentDev[iDev].VendorCMDpathstring;
-                bResult = (SIS_BypassCommand(myoutputBuffer, _devpathstring, tipReceivedBuffer) == 0);
+                string devicePath = _CurrentDev[iDev].VendorCMDpathstring;
+                bResult = (SIS_BypassCommand(myoutputBuffer, devicePath, tipReceivedBuffer) == 0);
                 if (!bResult)
                 {
                     return bResult;

@@ -135,9 +135,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
             // Stroke moves from active to finished so Paint can redraw it after the window is
             // invalidated.
-            Stroke trash = ActiveStrokes.Remove(e.Id);
+            Stroke finished = ActiveStrokes.Remove(e.Id);
 
-            FinishedStrokes.Add(trash);
+            FinishedStrokes.Add(finished);
             g.Dispose();
         }
        
@@ -373,7 +373,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             int rec=0;
             
 
-            CoordinateValueContainer Container=new CoordinateValueContainer();
+            CoordinateValueContainer container=new CoordinateValueContainer();
            
             // The controller command holds one CoordinateValue of 18 ints; only the last int
             // carries the mode and type is set to 256.
@@ -418,11 +418,11 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
                     Marshal.Copy(rawdatabuffer, 0, ContainerPtr, rawdatabuffer.Length);
 
-                    Container.CoordinateValue = ContainerPtr;
-                    Container.size = 1;
+                    container.CoordinateValue = ContainerPtr;
+                    container.size = 1;
                     // Requires at least one device in _CurrentDev; an empty list throws here.
-                    Container.devpathstring = this._CurrentDev[0].VendorCMDpathstring;
-                    rec = SIS_setCoordinateValue(Container);
+                    container.devpathstring = this._CurrentDev[0].VendorCMDpathstring;
+                    rec = SIS_setCoordinateValue(container);
 
                     if (rec != 0)
                     {
@@ -449,10 +449,10 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
                     Marshal.Copy(rawdatabuffer, 0, ContainerPtr, rawdatabuffer.Length);
 
-                    Container.CoordinateValue = ContainerPtr;
-                    Container.size = 1;
-                    Container.devpathstring = this._CurrentDev[0].VendorCMDpathstring;
-                    rec = DrawForm.SIS_setCoordinateValue(Container);
+                    container.CoordinateValue = ContainerPtr;
+                    container.size = 1;
+                    container.devpathstring = this._CurrentDev[0].VendorCMDpathstring;
+                    rec = DrawForm.SIS_setCoordinateValue(container);
                     if (rec != 0)
                     {
                         this.toolStripComboBoxThresholdMode.SelectedIndex = 0;

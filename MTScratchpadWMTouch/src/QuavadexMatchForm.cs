@@ -39,7 +39,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
 
         private myXml _setting;
         private int MatchingState;
-        private bool Esc_En_Flage;
+        private bool _escEnabled;
 
         private PictureBox _MatchingPointIcon;
         private PictureBox _MatchedDotIcon;
@@ -175,7 +175,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             }
             initialPCT();
             _escexitIcon.Visible = true;
-            Esc_En_Flage = true;
+            _escEnabled = true;
         }
 
         /// <summary>
@@ -320,17 +320,17 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                 {
                     if (_CurrentMap.Count != 0)
                     {
-                        int sameornot = 0;
+                        int mappedCount = 0;
                         for (int j = 0; j < _CurrentMap.Count; j++)
                         {
                             if (_CurrentDev[i].TouchScreenpathstring == _CurrentMap[j].TouchPathString)
                             {
-                                sameornot++;
+                                mappedCount++;
                             }
                         }
-                        // sameornot counts how many mapping entries already use this sensor's
+                        // mappedCount counts how many mapping entries already use this sensor's
                         // path. Only zero lets the tap through.
-                        if (sameornot == 0)
+                        if (mappedCount == 0)
                         {
                             handleTouchUp(p.TX, p.TY, _CurrentDev[i].TouchScreenpathstring, _CurrentDev[i].CMVendorCMDpathstring);
                         }
@@ -355,7 +355,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// Only indexes 0 to 3 are handled; any other MatchIndex falls to default and the tap is
         /// ignored.
         /// </summary>
-        private void handleTouchUp(float x, float y, string devp, string devcmp)
+        private void handleTouchUp(float x, float y, string touchPath, string controlModulePath)
         {
             MatchMappping mappingindex0;
             MatchMappping mappingindex1;
@@ -369,8 +369,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         mappingindex0 = new MatchMappping();
                         mappingindex0.MapIndex = 0;
                         mappingindex0.ScreenN = _CurrentScreen[MatchIndex];
-                        mappingindex0.TouchPathString = devp;
-                        mappingindex0.ControlModulePathString = devcmp;
+                        mappingindex0.TouchPathString = touchPath;
+                        mappingindex0.ControlModulePathString = controlModulePath;
                         _CurrentMap.Add(mappingindex0);
                         // On a single-screen setup this is false, so the first tap jumps straight
                         // to state 2 and the next tap saves and closes.
@@ -432,8 +432,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         mappingindex1 = new MatchMappping();
                         mappingindex1.MapIndex = 1;
                         mappingindex1.ScreenN = _CurrentScreen[MatchIndex];
-                        mappingindex1.TouchPathString = devp;
-                        mappingindex1.ControlModulePathString = devcmp;
+                        mappingindex1.TouchPathString = touchPath;
+                        mappingindex1.ControlModulePathString = controlModulePath;
                         _CurrentMap.Add(mappingindex1);
                         // The same pattern as screen 0. When this is the last screen, mapsuccess
                         // is set before the timer fires, so timer1_Tick takes the success path
@@ -498,8 +498,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         mappingindex2 = new MatchMappping();
                         mappingindex2.MapIndex = 2;
                         mappingindex2.ScreenN = _CurrentScreen[MatchIndex];
-                        mappingindex2.TouchPathString = devp;
-                        mappingindex2.ControlModulePathString = devcmp;
+                        mappingindex2.TouchPathString = touchPath;
+                        mappingindex2.ControlModulePathString = controlModulePath;
                         _CurrentMap.Add(mappingindex2);
 
                         if (MatchIndex + 1 < _CurrentScreen.Count)  //finish tag screen 2,and go to screen 3
@@ -556,8 +556,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         mappingindex3 = new MatchMappping();
                         mappingindex3.MapIndex = 3;
                         mappingindex3.ScreenN = _CurrentScreen[MatchIndex];
-                        mappingindex3.TouchPathString = devp;
-                        mappingindex3.ControlModulePathString = devcmp;
+                        mappingindex3.TouchPathString = touchPath;
+                        mappingindex3.ControlModulePathString = controlModulePath;
                         _CurrentMap.Add(mappingindex3);
                         // Screen 3 is the highest index handled, so tagging it always ends
                         // matching, whatever the screen count.
@@ -795,7 +795,7 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         /// </summary>
         private void QuavadexMatchForm_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Escape && Esc_En_Flage && !_doinit)
+            if (e.KeyCode == Keys.Escape && _escEnabled && !_doinit)
             {
                 _CurrentMap = _BackupMap;// recover to original setting
                 _setting.MatchMap = _BackupMap;

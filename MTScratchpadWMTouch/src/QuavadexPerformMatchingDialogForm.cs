@@ -16,9 +16,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         {
             InitializeComponent();
             _outmsg = outmsg;
-            string outa = "";
-            string outb = "";
-            string outc = "";
+            string line1 = "";
+            string line2 = "";
+            string line3 = "";
            
             // The region is built from Width and Height after InitializeComponent has set the
             // size; corners have a 19 by 19 ellipse. The handle is kept so it can be deleted on
@@ -33,35 +33,35 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
             _btnPerformDone.Visible = true;
             
             // Only the first "#" and the first "&" after it count.
-            int cindex = _outmsg.IndexOf("#", 0);
-            int dindex = _outmsg.IndexOf("&", cindex + 1);
+            int hashIndex = _outmsg.IndexOf("#", 0);
+            int ampersandIndex = _outmsg.IndexOf("&", hashIndex + 1);
             // With no "#", the whole message is line one, even if it holds an "&".
-            if (cindex != -1)
+            if (hashIndex != -1)
             {
-                outa = _outmsg.Substring(0, cindex);
-                if (dindex != -1)
+                line1 = _outmsg.Substring(0, hashIndex);
+                if (ampersandIndex != -1)
                 {
-                    outb = _outmsg.Substring(cindex + 1, dindex - cindex - 1);
-                    outc = _outmsg.Substring(dindex + 1);
+                    line2 = _outmsg.Substring(hashIndex + 1, ampersandIndex - hashIndex - 1);
+                    line3 = _outmsg.Substring(ampersandIndex + 1);
                 } else
                 {
-                    outb = _outmsg.Substring(cindex + 1);
+                    line2 = _outmsg.Substring(hashIndex + 1);
                 }
-                _labPerfermMatch.Text = outa;
+                _labPerfermMatch.Text = line1;
                 _labPerfermMatch.Visible = true;
                 _labPerfermMatchNext.Visible = false;
                 _labPerfermMatch3rd.Visible = false;
                 
-                // outb and outc start as empty strings and are never null, so both lines are shown
+                // line2 and line3 start as empty strings and are never null, so both lines are shown
                 // whenever "#" is present, even if empty.
-                if (outb != null)
+                if (line2 != null)
                 {
-                    _labPerfermMatchNext.Text = outb;
+                    _labPerfermMatchNext.Text = line2;
                     _labPerfermMatchNext.Visible = true;
                 }
-                if (outc != null)
+                if (line3 != null)
                 {
-                    _labPerfermMatch3rd.Text = outc;
+                    _labPerfermMatch3rd.Text = line3;
                     _labPerfermMatch3rd.Visible = true;
                 }
             }

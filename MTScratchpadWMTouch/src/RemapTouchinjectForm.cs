@@ -159,9 +159,9 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
                         // MOVE.
                         Parallel.For(0, _Previoustp.Count, (i) =>
                         {
-                            var skey = _Previoustp.ElementAt(i);
-                            if (skey.Value.Flags == TOUCHEVENTF_DOWN)
-                                skey.Value.Flags = TOUCHEVENTF_MOVE;
+                            var entry = _Previoustp.ElementAt(i);
+                            if (entry.Value.Flags == TOUCHEVENTF_DOWN)
+                                entry.Value.Flags = TOUCHEVENTF_MOVE;
                         });
 
                         {
@@ -367,8 +367,8 @@ namespace Microsoft.Samples.Touch.MTScratchpadWMTouch
         public void RefreshTrayArea()
         {
             var tray = FindWindow("Shell_TrayWnd", null);
-            var res = FindWindowEx(tray, IntPtr.Zero, "TrayNotifyWnd", null);
-            var sys = FindWindowEx(res, IntPtr.Zero, "SysPager", null);
+            var trayNotify = FindWindowEx(tray, IntPtr.Zero, "TrayNotifyWnd", null);
+            var sys = FindWindowEx(trayNotify, IntPtr.Zero, "SysPager", null);
             var win = FindWindowEx(sys, IntPtr.Zero, "ToolbarWindow32", "Notification Area");
             if (win == IntPtr.Zero)
             {
