@@ -2,7 +2,7 @@ using System;
 
 namespace Microsoft.Samples.Touch.MTScratchpadWMTouch {
     /// <summary>
-    /// Change to a new Class
+    /// One touch contact, with the path of the device that reported it.
     /// </summary>
     public class RemapTouchPoint {
         private int tx;
